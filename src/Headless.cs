@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Headless : MonoBehaviour
+{
+	public Transform m_bloodSplatterAttachmentPoint = null;
+	
+	public Headless()
+	{
+		
+	}
+}

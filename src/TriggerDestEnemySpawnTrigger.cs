@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TriggerDestEnemySpawnTrigger : MonoBehaviour 
+{
+	/// <summary>
+	/// The target woken by TriggerSourceEnemySpawnTrigger, which passes its flag through.
+	/// </summary>
+	public void Wake(bool a_value)
+	{
+	}
+}

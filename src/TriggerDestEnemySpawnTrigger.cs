@@ -7,5 +7,6 @@ public class TriggerDestEnemySpawnTrigger : MonoBehaviour
 	/// </summary>
 	public void Wake(bool a_value)
 	{
+		gameObject.active = a_value;
 	}
 }

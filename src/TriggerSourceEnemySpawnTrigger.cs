@@ -22,4 +22,10 @@ public class TriggerSourceEnemySpawnTrigger : MonoBehaviour
 			m_triggerFired = true;
 		}
 	}
+
+	void OnTriggerEnter(Collider a_collider)
+	{
+		if(a_collider.gameObject.tag == "Player")
+			FireTrigger(true);
+	}
 }

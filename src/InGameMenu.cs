@@ -1,0 +1,79 @@
+using UnityEngine;
+
+/// <summary>
+/// Pauses play (tag InGameMenu). Pause is Time.timeScale 0; the menu shows a resume button, the
+/// tutorial pause lasts while a tutorial screen shows.
+/// </summary>
+public class InGameMenu : MonoBehaviour
+{
+	public Rect m_resumeBtnPos = new Rect(380, 280, 200, 80);
+
+	private bool m_paused = false;
+	private bool m_showMenu = false;
+	private bool m_tutorialPause = false;
+	private float m_timeScaleStore = 1.0f;
+
+	public bool IsPaused()
+	{
+		return m_paused;
+	}
+
+	public void PauseGame()
+	{
+		Pause();
+		m_showMenu = true;
+		m_tutorialPause = false;
+	}
+
+	/// <summary>
+	/// For screenshots: a second call resumes.
+	/// </summary>
+	public void PauseGameNoMenu()
+	{
+		if( m_paused )
+			Resume();
+		else
+			Pause();
+	}
+
+	/// <summary>
+	/// Play resumes once the tutorial screen has closed.
+	/// </summary>
+	public void PauseGameTutorial()
+	{
+		Pause();
+		m_tutorialPause = true;
+	}
+
+	void Pause()
+	{
+		// Bullet time's scale comes back on resume
+		if( !m_paused )
+			m_timeScaleStore = Time.timeScale;
+		Time.timeScale = 0.0f;
+		m_paused = true;
+	}
+
+	void Resume()
+	{
+		Time.timeScale = m_timeScaleStore;
+		m_paused = false;
+		m_showMenu = false;
+		m_tutorialPause = false;
+	}
+
+	void Update()
+	{
+		if( m_tutorialPause && !GameObject.FindWithTag("Scripts").GetComponent<TutorialController>().IsActive() )
+			Resume();
+	}
+
+	void OnGUI()
+	{
+		if( !m_showMenu )
+			return;
+
+		if( GUI.Button(m_resumeBtnPos, "Resume") )
+			Resume();
+	}
+}

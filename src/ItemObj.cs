@@ -48,13 +48,6 @@ public class ItemObj : MonoBehaviour
 	public void Purchased()
 	{
 		SetPurchased(true);
-		
-		GameObject notificationObj = GameObject.FindWithTag("NotificationObj");
-		if(notificationObj)
-		{
-			notificationObj.GetComponent<NotificationObj>().SetText(m_name + " purchased");
-			notificationObj.GetComponent<NotificationObj>().Display(true, 3.5f);
-		}
 	}
 	
 	public void Refund()

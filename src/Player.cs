@@ -153,8 +153,10 @@ public class Player : MonoBehaviour
 	{
 		// The boost is given once, however often it is bought
 		if( a_value && !m_sprintPurchased )
+		{
 			m_speedMax *= m_sprintSpeedMultiplier;
-		m_sprintPurchased = m_sprintPurchased || a_value;
+			m_sprintPurchased = true;
+		}
 	}
 
 	public void IncreaseRandomBoxUseCount()

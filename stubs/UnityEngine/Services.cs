@@ -97,7 +97,7 @@ namespace UnityEngine
 	public static class iPhoneSettings
 	{
 		public static iPhoneGeneration generation = iPhoneGeneration.iPhone4;
-		public static iPhoneNetworkReachability internetReachability = iPhoneNetworkReachability.NotReachable;
+		public static iPhoneNetworkReachability internetReachability = iPhoneNetworkReachability.ReachableViaWiFiNetwork;
 		static string s_id;
 
 		// 40 hex digits from this machine's id, the same every run.

@@ -55,6 +55,7 @@ public static class Program
 	{
 		s_contacts.Clear();
 		s_logShown = 0;
+		Scenes.NagDataUrl = string.Empty;
 		string prefs = "player.prefs";
 		iPhoneSettings.internetReachability = iPhoneNetworkReachability.ReachableViaWiFiNetwork;
 		try
@@ -143,19 +144,14 @@ public static class Program
 
 	static KeyCode Key(string a_name)
 	{
-		switch (a_name)
+		try
 		{
-			case "-": return KeyCode.Minus;
-			case "=": return KeyCode.Equals;
-			case "[": return KeyCode.LeftBracket;
-			case "]": return KeyCode.RightBracket;
+			return Input.Key(a_name);
 		}
-		if (a_name.Length == 1 && char.IsDigit(a_name[0]))
-			return KeyCode.Alpha0 + (a_name[0] - '0');
-		KeyCode key;
-		if (!Enum.TryParse(a_name, true, out key))
+		catch (ArgumentException)
+		{
 			throw new ArgumentException("no key " + a_name);
-		return key;
+		}
 	}
 
 	// NAME, NAME#K for the K-th of that name, NAME/CHILD/... for a child; a clone answers to its prefab's name.

@@ -484,10 +484,11 @@ public static class Scenes
 			c.m_icon = Sprite("PadIcon", null, pad);
 			c.m_icons = new Texture2D[] { Tex("PS_But_Square_Off", 64, 64) };
 		});
-		Sprite("AdvertBackground", "AdvertBackground");
-		Text("AdvertText", "Remove the adverts in the main menu.", "AdvertText");
+		// the intermission advert, hidden until Adverts.ShowBanner (a buyer's Adverts.Start never hides it)
+		Hidden(Sprite("AdvertBackground", "AdvertBackground"));
+		Hidden(Text("AdvertText", "Remove the adverts in the main menu.", "AdvertText"));
 		Button("AdvertPurchase", "AdvertPurchaseBtn");
-		Sprite("AdvertUpsell", "AdvertUpsell");
+		Hidden(Sprite("AdvertUpsell", "AdvertUpsell"));
 
 		// power-ups
 		Add<ObjectDropController>(Make("ObjectDropController", "ObjectDropController"), c =>

@@ -716,8 +716,8 @@ public class ConstantObj : MonoBehaviour {
 			if (obj && !m_newInstall)
 			{
 				obj.GetComponent<NotificationObj>().SetText("Unauthorised copy was detected resulting in a clean install.");
-				obj.GetComponent<NotificationObj>().DontOverrideText();
 				obj.GetComponent<NotificationObj>().Display(true, 10.0f);
+				obj.GetComponent<NotificationObj>().DontOverrideText();
 				m_badCopyDisplay = false;
 			}
 		}

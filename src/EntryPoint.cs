@@ -38,22 +38,24 @@ public class EntryPoint : MonoBehaviour
 
 	void Update()
 	{
-		if((!m_player)||(!IsBroken())||(m_player.GetComponent<Player>().GetIsDead()))
+		if(!m_player)
 			return;
-		m_fixTime += Time.deltaTime;
-		//the quick fix bought at a vending machine completes this repair at once
-		if(m_player.GetComponent<Player>().GetQuickFixOnceOff())
+		if((IsBroken())&&(!m_player.GetComponent<Player>().GetIsDead()))
 		{
-			m_player.GetComponent<Player>().SetQuickFixOnceOff(false);
-			m_fixTime = m_health;
+			m_fixTime += Time.deltaTime;
+			//the quick fix bought at a vending machine completes this repair at once
+			if(m_player.GetComponent<Player>().GetQuickFixOnceOff())
+			{
+				m_player.GetComponent<Player>().SetQuickFixOnceOff(false);
+				m_fixTime = m_health;
+			}
+			if(m_fixTime >= m_health)
+			{
+				m_healthCurrent = m_health;
+				m_fixTime = 0.0f;
+			}
 		}
-		if(m_fixTime >= m_health)
-		{
-			//whole again; the bar hides itself
-			m_healthCurrent = m_health;
-			m_fixTime = 0.0f;
-			return;
-		}
+		//Show hides the bar once whole, or while he is dead, paused or an advert shows
 		m_doorRepair.GetComponent<DoorRepair>().SetEntryPoint(gameObject);
 		m_doorRepair.GetComponent<DoorRepair>().Show();
 	}

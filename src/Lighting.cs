@@ -42,6 +42,9 @@ public class Lighting : MonoBehaviour
 	/// </summary>
 	public void FlickerLightsNow()
 	{
+		//a zone's flicker already runs until he leaves
+		if((m_flicker)&&(m_flickerNowTime <= 0.0f))
+			return;
 		m_flicker = true;
 		m_flickerNowTime = m_flickerNowTimeMax;
 	}

@@ -498,7 +498,7 @@ public class NagScreen : MonoBehaviour
 					
 					// 1024x720 is the layout size NagScene scales from. Both outcomes set
 					// m_nagDisabled, so FixedUpdate starts no further check this session.
-					if (m_nagAdvert.width != 1024 && m_nagAdvert.height != 720)
+					if (m_nagAdvert.width != 1024 || m_nagAdvert.height != 720)
 					{
 						m_nagShow = false;
 						m_nagDisabled = true;

@@ -11,8 +11,8 @@ public class Player : MonoBehaviour
 	public GameObject[] m_guns; // weapon prefabs by number; 12 and 13 are Drop weapons, the rest Gun
 	public float m_speedMax = 10.0f;
 	public bool m_godMode = false;
-	public float m_health = 10.0f;
-	public float m_armourMax = 5.0f;
+	public float m_health = 100.0f;	// enemies and traps hit for 10, PCControls' cheat key takes 4.5
+	public float m_armourMax = 50.0f;
 	public int m_cash = 500;
 	public float m_sprintSpeedMultiplier = 1.5f;
 
@@ -389,6 +389,11 @@ public class Player : MonoBehaviour
 	}
 
 	// Purchasables: the buy prompt offers what he touches
+	public GameObject GetTouchedObject()
+	{
+		return m_touchedObject;
+	}
+
 	void OnTriggerEnter(Collider a_other)
 	{
 		string l_tag = a_other.gameObject.tag;

@@ -111,6 +111,7 @@ public class PlayerCamera : MonoBehaviour
             else
             {
                 m_shake = false;
+                m_shakeMovementVal = 0;
             }
         }
 	}

@@ -83,13 +83,6 @@ public class XperiaControls : MonoBehaviour, XperiaEventHandler
 				l_thumbRight.GetComponent<ThumbRight>().Hide();
 			if( l_thumbLeft )
 				l_thumbLeft.GetComponent<ThumbLeft>().Hide();
-			// The square button and its prompt take the buy button's place
-			GameObject l_buyBtn = GameObject.FindWithTag("InputBtn");
-			if( l_buyBtn )
-			{
-				l_buyBtn.renderer.enabled = false;
-				l_buyBtn.GetComponent<UIButton>().controlIsEnabled = false;
-			}
 		}
 		else
 		{
@@ -99,7 +92,14 @@ public class XperiaControls : MonoBehaviour, XperiaEventHandler
 				l_thumbRight.GetComponent<ThumbRight>().Show(false);
 			if( l_thumbLeft )
 				l_thumbLeft.GetComponent<ThumbLeft>().Show();
+			GameObject l_playPad = GameObject.FindWithTag("XperiaPlayPad");
+			if( l_playPad )
+				l_playPad.GetComponent<XperiaPlayPad>().HideInstructions();
 		}
+
+		// What he stands at is offered again: by the square button and its prompt, or by the buy button
+		if( m_player && m_scripts )
+			m_scripts.GetComponent<BuyBtn>().SetObject(m_player.GetComponent<Player>().GetTouchedObject());
 	}
 
 	public void LeftThumbstick(Vector2 a_direction, TouchPhase touchPhase)

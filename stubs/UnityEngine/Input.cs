@@ -134,8 +134,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int a_button) { return s_mouseDown[a_button]; }
 		public static bool GetMouseButtonUp(int a_button) { return s_mouseUp[a_button]; }
 
-		// Key names as Unity spells them: KeyCode names case-insensitively, digits and a few symbols.
-		static KeyCode Key(string a_name)
+		// Key names as Unity spells them: KeyCode names case-insensitively, digits and a few symbols (the host types them too).
+		public static KeyCode Key(string a_name)
 		{
 			switch (a_name)
 			{

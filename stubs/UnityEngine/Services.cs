@@ -236,9 +236,9 @@ namespace UnityEngine
 	}
 
 	// Fetches in the background: http(s) through HttpClient (a form is POSTed), file:// from disk.
+	// A client a fetch, so each takes the proxy setting (HttpClient.DefaultProxy) in force when it starts.
 	public sealed class WWW
 	{
-		static HttpClient s_client = new HttpClient();
 		Task m_task;
 		byte[] m_bytes;
 		string m_error;
@@ -261,9 +261,10 @@ namespace UnityEngine
 						m_bytes = File.ReadAllBytes(new Uri(a_url).LocalPath);
 						return;
 					}
+					using HttpClient client = new HttpClient();
 					HttpResponseMessage reply = a_form == null
-						? await s_client.GetAsync(a_url)
-						: await s_client.PostAsync(a_url, new FormUrlEncodedContent(a_form.m_fields));
+						? await client.GetAsync(a_url)
+						: await client.PostAsync(a_url, new FormUrlEncodedContent(a_form.m_fields));
 					m_bytes = await reply.Content.ReadAsByteArrayAsync();
 					if (!reply.IsSuccessStatusCode)
 						m_error = (int)reply.StatusCode + " " + reply.ReasonPhrase;

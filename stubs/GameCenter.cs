@@ -6,20 +6,8 @@ using System.Collections.Generic;
 
 public static class GameCenterBinding
 {
-	static bool s_authenticated;
-
 	public static readonly Dictionary<string, float> Achievements = new Dictionary<string, float>();
 	public static int AchievementsShown;
-
-	public static void authenticateLocalPlayer()
-	{
-		s_authenticated = true;
-	}
-
-	public static bool isPlayerAuthenticated()
-	{
-		return s_authenticated;
-	}
 
 	public static void showAchievements()
 	{
@@ -34,7 +22,6 @@ public static class GameCenterBinding
 
 	internal static void Clear()
 	{
-		s_authenticated = false;
 		Achievements.Clear();
 		AchievementsShown = 0;
 	}

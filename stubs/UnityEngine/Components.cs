@@ -9,7 +9,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		internal Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
-		internal Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
 
 		public Material()
 		{
@@ -21,7 +20,6 @@ namespace UnityEngine
 			color = a_source.color;
 			mainTexture = a_source.mainTexture;
 			m_colors = new Dictionary<string, Color>(a_source.m_colors);
-			m_textures = new Dictionary<string, Texture>(a_source.m_textures);
 		}
 
 		public void SetColor(string a_property, Color a_color)
@@ -43,15 +41,6 @@ namespace UnityEngine
 		{
 			if (a_property == "_MainTex")
 				mainTexture = a_texture;
-			m_textures[a_property] = a_texture;
-		}
-
-		public Texture GetTexture(string a_property)
-		{
-			if (a_property == "_MainTex")
-				return mainTexture;
-			Texture t;
-			return m_textures.TryGetValue(a_property, out t) ? t : null;
 		}
 	}
 

@@ -70,7 +70,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = FrameStep * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += FrameStep;
 
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (Live(mb) && !mb.m_started)

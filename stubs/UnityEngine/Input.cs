@@ -55,11 +55,9 @@ namespace UnityEngine
 	{
 		static HashSet<KeyCode> s_held = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_down = new HashSet<KeyCode>();
-		static HashSet<KeyCode> s_up = new HashSet<KeyCode>();
 		static Dictionary<string, float> s_axes = new Dictionary<string, float>();
 		static bool[] s_mouseHeld = new bool[3];
 		static bool[] s_mouseDown = new bool[3];
-		static bool[] s_mouseUp = new bool[3];
 
 		public static Vector3 mousePosition;
 		public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
@@ -80,7 +78,6 @@ namespace UnityEngine
 		public static void ReleaseKey(KeyCode a_key)
 		{
 			s_held.Remove(a_key);
-			s_up.Add(a_key);
 		}
 
 		public static void SetAxis(string a_axis, float a_value)
@@ -93,17 +90,13 @@ namespace UnityEngine
 		{
 			if (a_pressed && !s_mouseHeld[a_button])
 				s_mouseDown[a_button] = true;
-			if (!a_pressed && s_mouseHeld[a_button])
-				s_mouseUp[a_button] = true;
 			s_mouseHeld[a_button] = a_pressed;
 		}
 
 		internal static void EndFrame()
 		{
 			s_down.Clear();
-			s_up.Clear();
 			Array.Clear(s_mouseDown, 0, 3);
-			Array.Clear(s_mouseUp, 0, 3);
 		}
 
 		internal static void Reset()
@@ -120,7 +113,6 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode a_key) { return s_held.Contains(a_key); }
 		public static bool GetKeyDown(KeyCode a_key) { return s_down.Contains(a_key); }
-		public static bool GetKeyUp(KeyCode a_key) { return s_up.Contains(a_key); }
 		public static bool GetKey(string a_name) { return GetKey(Key(a_name)); }
 		public static bool GetKeyDown(string a_name) { return GetKeyDown(Key(a_name)); }
 
@@ -132,7 +124,6 @@ namespace UnityEngine
 
 		public static bool GetMouseButton(int a_button) { return s_mouseHeld[a_button]; }
 		public static bool GetMouseButtonDown(int a_button) { return s_mouseDown[a_button]; }
-		public static bool GetMouseButtonUp(int a_button) { return s_mouseUp[a_button]; }
 
 		// Key names as Unity spells them: KeyCode names case-insensitively, digits and a few symbols (the host types them too).
 		public static KeyCode Key(string a_name)

@@ -89,7 +89,6 @@ namespace UnityEngine
 		public static void print(object a_message) { Debug.Log(a_message); }
 
 		public Coroutine StartCoroutine(IEnumerator a_routine) { return Engine.StartCoroutine(this, a_routine); }
-		public Coroutine StartCoroutine(string a_method) { return Engine.StartCoroutine(this, Engine.Call(this, a_method, null, false) as IEnumerator); }
 	}
 
 	public class YieldInstruction

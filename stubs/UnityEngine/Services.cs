@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float deltaTime;
 		public static float timeScale = 1;
 		public static float time;
-		public static float realtimeSinceStartup;
 		public static int frameCount;
 	}
 

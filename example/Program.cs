@@ -22,6 +22,7 @@ public static class Program
 		{ "mouse", a => { Input.mousePosition = new Vector3(F(a, 1), F(a, 2), 0); Say("mouse at " + Input.mousePosition); } },
 		{ "button", a => { Input.SetMouseButton(Int(a, 1), a[2] == "down"); Say("mouse button " + a[1] + " " + a[2]); } },
 		{ "click", a => { Engine.ClickPoint = new Vector2(F(a, 1), F(a, 2)); Frames(1); Say("clicked " + a[1] + "," + a[2] + " for a frame"); } },
+		{ "clickon", ClickOn },
 		{ "touch", a => Contact(a, "OnTriggerEnter") },
 		{ "part", a => Contact(a, "OnTriggerExit") },
 		{ "finger", Finger },
@@ -29,13 +30,16 @@ public static class Program
 		{ "load", a => { Application.LoadLevel(a[1]); if (Application.loadedLevelName != a[1]) throw new ArgumentException("no scene " + a[1]); Frames(1); Say("loaded " + a[1] + " and ran a frame"); } },
 		{ "state", State },
 		{ "objects", Objects },
-		{ "help", a => Say("commands: frames N | tap NAME | key K | hold K | release K | axis NAME V | mouse X Y | button I down|up | click X Y | touch A B | part A B | finger NAME Begin|Move|End X Y | xperia EVENT [ARGS] | load SCENE | state | objects | help | quit\n"
+		{ "help", a => Say("commands: frames N | tap NAME | key K | hold K | release K | axis NAME V | mouse X Y | button I down|up | click X Y | touch A B | part A B | finger NAME Begin|Move|End X Y | xperia EVENT [ARGS] | clickon NAME | load SCENE | state | objects | help | quit\n"
 			+ "NAME: an object's name (a clone answers to its prefab's), NAME#K for the K-th of that name, NAME/CHILD for a child") },
 	};
 
 	// Objects in contact, as physics would keep them: OnTriggerStay each frame until parted.
 	static List<GameObject[]> s_contacts = new List<GameObject[]>();
 	static int s_logShown;
+	// The pad's last PhoneSlid: the device stays open or closed across scene loads.
+	static bool? s_padOpen;
+	static string s_padScene;
 
 	public static int Main(string[] a_args)
 	{
@@ -55,6 +59,7 @@ public static class Program
 	{
 		s_contacts.Clear();
 		s_logShown = 0;
+		s_padOpen = null;
 		Scenes.NagDataUrl = string.Empty;
 		string prefs = "player.prefs";
 		iPhoneSettings.internetReachability = iPhoneNetworkReachability.ReachableViaWiFiNetwork;
@@ -91,6 +96,9 @@ public static class Program
 		}
 		PlayerPrefs.FilePath = prefs;
 		Scenes.Register();
+		// The objects kept across loads are made once, in a first scene, and start before the menu loads.
+		Application.LoadLevel("Persistent");
+		Frames(1);
 		Application.LoadLevel("MainMenu1");
 		Frames(1);
 		Say("started in " + Application.loadedLevelName + " (" + Application.platform + ", " + Screen.width + "x" + Screen.height + ", "
@@ -175,7 +183,8 @@ public static class Program
 		return go;
 	}
 
-	// Runs frames, giving objects in contact their OnTriggerStay first, as physics does.
+	// Runs frames, giving objects in contact their OnTriggerStay first, as physics does; after the first
+	// frame of a newly loaded scene the pad tells its handlers whether it is open.
 	static void Frames(int a_count)
 	{
 		for (int i = 0; i < a_count; i++)
@@ -186,7 +195,14 @@ public static class Program
 				c[0].SendMessage("OnTriggerStay", c[1].collider);
 				c[1].SendMessage("OnTriggerStay", c[0].collider);
 			}
+			string scene = Application.loadedLevelName;
 			Engine.Step();
+			if (scene == Application.loadedLevelName && scene != s_padScene)
+			{
+				if (s_padOpen.HasValue)
+					XperiaInput.Raise<XperiaEventHandler>(h => h.PhoneSlid(s_padOpen.Value));
+				s_padScene = scene;
+			}
 		}
 	}
 
@@ -209,6 +225,7 @@ public static class Program
 		GameObject b = Find(a_words[2]);
 		if (!a.collider || !b.collider)
 			throw new ArgumentException((a.collider ? a_words[2] : a_words[1]) + " has no collider");
+		Engine.StartPending();
 		s_contacts.RemoveAll(c => (c[0] == a && c[1] == b) || (c[0] == b && c[1] == a));
 		if (a_message == "OnTriggerEnter")
 			s_contacts.Add(new GameObject[] { a, b });
@@ -245,6 +262,18 @@ public static class Program
 		Say("finger " + a_words[2] + " at " + touch.position + " on " + a_words[1]);
 	}
 
+	// A mouse click on an object's collider: OnMouseDown, a frame, OnMouseUp, as on a desktop.
+	static void ClickOn(string[] a_words)
+	{
+		GameObject go = Find(a_words[1]);
+		if (!go.collider)
+			throw new ArgumentException(a_words[1] + " has no collider");
+		go.SendMessage("OnMouseDown");
+		Frames(1);
+		go.SendMessage("OnMouseUp");
+		Say("clicked on " + a_words[1]);
+	}
+
 	// EVENT is an XperiaEventHandler method ("Button" or "ArrowButton" may be left off): PhoneSlid true|false,
 	// CrossButton [Pressed|Released], DPad X Y, LeftThumbstick X Y [Began|Moved|Ended].
 	static void Xperia(string[] a_words)
@@ -269,6 +298,8 @@ public static class Program
 				args.Add(k < a_words.Length ? Enum.Parse(t, a_words[k++], true) : Enum.Parse(t, t == typeof(TouchPhase) ? "Moved" : "Pressed"));
 		}
 		XperiaInput.Raise<XperiaEventHandler>(h => m.Invoke(h, args.ToArray()));
+		if (m.Name == "PhoneSlid")
+			s_padOpen = (bool)args[0];
 		Say("raised " + m.Name + "(" + string.Join(", ", args) + ")");
 	}
 

@@ -3,6 +3,7 @@
 // game ships them and makes the prefabs the scripts Instantiate. Missing art is a blank
 // placeholder of the right size. Positions only matter where a script measures a distance.
 using System;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -12,6 +13,7 @@ public static class Scenes
 
 	public static void Register()
 	{
+		Engine.RegisterScene("Persistent", Persistent);				// the first scene, loaded once at the start
 		Engine.RegisterScene("MainMenu1", MainMenu1);
 		Engine.RegisterScene("Loading", Loading);
 		Engine.RegisterScene("LoadingTutorial", LoadingTutorial);
@@ -143,8 +145,8 @@ public static class Scenes
 	// ---- kept across loads ----
 
 	// ConstantObj, InAppPurchases, OpenFeintDOA, GameCenterController and NagScreen keep themselves
-	// (DontDestroyOnLoad in Awake), so only the first scene loaded makes them.
-	static void Persistent()
+	// (DontDestroyOnLoad in Awake), so only the first scene makes them.
+	public static void Persistent()
 	{
 		if (GameObject.FindWithTag("ConstantObj"))
 			return;
@@ -152,12 +154,12 @@ public static class Scenes
 		Add<ConstantObj>(con, c =>
 		{
 			c.m_items = new GameObject[] {
-				Item(con, "Double Ammo", "com.galderen.deadonarrival.doubleammo", 30, "Double ammo for every weapon"),
+				Item(con, "Double Ammo", Code<Drop>("m_doubleAmmoItemID"), 30, "Double ammo for every weapon"),
 				Item(con, "Lucky Box", "randomBoxX2", 20, "The gun box stays for more buys before it flies away"),
 				Item(con, "Shotgun", "unlockShotgun", 10, "Unlocks the wall shotgun for cash"),
 				Item(con, "empty", "", 0, "") };
 			c.m_itemsPurchases = new GameObject[] {
-				Item(con, "Remove Adverts", "com.galderen.deadonarrival.removeadverts", 0.99f, "No adverts between waves"),
+				Item(con, "Remove Adverts", Code<Adverts>("m_advertItemID"), 0.99f, "No adverts between waves"),
 				Item(con, "empty", "", 0, "") };
 		});
 		Add<InAppPurchases>(Make("InAppPurchases", "InAppPurchases"), c =>
@@ -171,6 +173,12 @@ public static class Scenes
 		Add<OpenFeintDOA>(Make("OpenFeint", "OpenfeintObj")).m_gameCenterLogo = Mat("GameCenterLogo");
 		Add<GameCenterController>(Make("GameCenterController", "GameCenterObj"));
 		Add<NagScreen>(Make("NagScreen", "NagScreen")).m_nagDataURL = NagDataUrl;
+	}
+
+	// The store code a script checks for its item, read from the script so that the two agree.
+	static string Code<T>(string a_field)
+	{
+		return (string)typeof(T).GetField(a_field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Activator.CreateInstance(typeof(T), true));
 	}
 
 	// A shop item, kept with ConstantObj.
@@ -203,7 +211,6 @@ public static class Scenes
 
 	public static void MainMenu1()
 	{
-		Persistent();
 		Notification();
 
 		GameObject cam = Make("MainCamera", "MainCamera", null, V(0, 0, -10));
@@ -232,7 +239,8 @@ public static class Scenes
 		menu.m_btnLevel1 = Hidden(Button("Level1"));
 		menu.m_btnLevel3 = Hidden(Button("Tutorial"));
 		menu.m_restoreTransactions = Hidden(Button("Restore"));
-		menu.m_credits = Hidden(Text("CreditsText", "Made by the Undead"));
+		menu.m_credits = Hidden(Text("CreditsText", "Credits"));
+		Add<MenuPosition>(menu.m_credits);	// drawn in front of the page behind it
 		menu.m_twitter = Hidden(Button("Twitter"));
 		menu.m_facebook = Hidden(Button("Facebook"));
 		menu.m_youtube = Hidden(Button("YouTube"));
@@ -428,7 +436,6 @@ public static class Scenes
 	// Game's objects; returns the Scripts object.
 	static GameObject Level()
 	{
-		Persistent();
 		Notification();
 
 		// the prefabs
@@ -645,6 +652,7 @@ public static class Scenes
 				c.m_damage = damage[n];
 				c.m_fireDelay = delays[n];
 				c.m_projectile = a_bullet;
+				c.m_doubleAmmoItemID = Code<Drop>("m_doubleAmmoItemID");
 			});
 		}
 		guns[12] = DropWeapon("ProximityMine", "Mine");

@@ -29,7 +29,7 @@ public class Gun : MonoBehaviour {
 	private float m_reloadTimer;
 	private bool m_reloading = false;
 	private GameObject m_player;
-	private string m_doubleAmmoItemID = "com.galderen.deadonarrival.doubleammo";
+	public string m_doubleAmmoItemID = string.Empty;	//the store item that doubles the ammo when unlocked
 
 	public void SetIndexID( int a_indexID ) {
 		m_indexID = a_indexID;

@@ -23,14 +23,18 @@ public class MenuTests
 		Assert.True(Shown("Level1") && Shown("More") && !Shown("Twitter") && !Shown("Restore"));
 		Type("tap Back", "frames 40", "tap Options", "frames 40");
 		Assert.True(Shown("GraphicsLow") && Shown("Twitter") && !Shown("Level1"));
+		float shownZ = Find("Twitter").transform.position.z;
 		Type("tap Back", "frames 40", "tap Credits", "frames 40");
 		Assert.True(Find("CreditsText").renderer.enabled && !Shown("Twitter"));
+		Assert.True(Find("CreditsText").transform.position.z < shownZ);	// in front of the page, by its MenuPosition
 		Type("tap Back", "frames 40", "tap Instructions", "frames 40", "tap BuyZBucks", "frames 40");
 		Assert.Equal(40, CameraX());
 		Assert.True(Shown("UpgradesList") && Shown("PurchasesList") && Shown("Restore"));
 		Type("tap BackMore", "frames 40", "tap Back", "frames 40");
 		Assert.Equal(0, CameraX());
 		Type("finger PlayButton Begin 480 320", "finger PlayButton End 480 320", "frames 40");
+		Assert.Equal(20, CameraX());
+		Type("tap Back", "frames 40", "clickon PlayButton", "frames 40");	// the mouse
 		Assert.Equal(20, CameraX());
 	}
 
@@ -100,7 +104,7 @@ public class MenuTests
 		TestHost.Start();
 		StoreKitBinding.TestSetPaying(true);
 		Type("frames 10", "tap Instructions", "frames 10", "tap BuyZBucks", "frames 40", "tap PurchaseBtn");
-		Assert.Equal(new[] { "com.galderen.deadonarrival.removeadverts" }, StoreKitBinding.PurchaseRequests);
+		Assert.Equal(new[] { Find("Remove Adverts").GetComponent<ItemObj>().m_purchaseCode }, StoreKitBinding.PurchaseRequests);
 		Assert.True(Owned("Remove Adverts"));
 		TestHost.Restart();
 		Type("frames 10", "tap Play", "frames 30", "tap Level1", "frames 400");
@@ -126,6 +130,8 @@ public class MenuTests
 		Assert.False(Owned("Remove Adverts"));	// billing had nothing to give back
 		Type("frames 200", "tap Instructions", "frames 10", "tap Restore");
 		Assert.Equal(Retrieving, Notice());
+		TestHost.Restart();	// no new install: no prompt
+		Assert.False(Shown("Yes") || Find("RestoreText").renderer.enabled);
 	}
 
 	[Fact]
@@ -248,6 +254,10 @@ public class MenuTests
 		Type("xperia Up", "xperia Cross");
 		Assert.True(Owned("Shotgun"));
 		Assert.Equal(5, ZBucks());
+		// The pad stays open in the level: Cross chooses Level1, Square buys the unlocked shotgun for cash.
+		Type("tap Back", "frames 40", "tap Play", "frames 30", "xperia Cross", "frames 420", "touch Player ShotgunWall", "xperia Square", "frames 1");
+		Assert.Equal(1, GameObject.FindWithTag("Player").GetComponent<Player>().GetCurrentGunIndex());
+		Assert.False(Find("ThumbLeft").renderer.enabled);
 	}
 
 	[Fact]
@@ -382,7 +392,7 @@ public class MenuTests
 			if (run > 1)
 				TestHost.Restart(newer);
 			Assert.True(Until(() => PlayerPrefs.GetFloat("versionReminderCount") == run));
-			Assert.Equal(run <= 5 ? "A newer version of Dead on Arrival is now available!" : null, Notice());
+			Assert.Equal(run <= 5 ? "A newer version of " + OpenFeintController.m_appName + " is now available!" : null, Notice());
 		}
 		TestHost.Restart(Nag("nagshow^false^doa-version^1.1"));
 		Assert.True(Until(() => PlayerPrefs.GetFloat("versionReminderCount") == 0));

@@ -71,12 +71,7 @@ namespace UnityEngine
 			Time.deltaTime = FrameStep * Time.timeScale;
 			Time.time += Time.deltaTime;
 
-			foreach (MonoBehaviour mb in s_behaviours.ToArray())
-				if (Live(mb) && !mb.m_started)
-				{
-					mb.m_started = true;
-					Message(mb, "Start", null, false);
-				}
+			StartPending();
 			Pass("FixedUpdate");
 			Pass("Update");
 			Pass("LateUpdate");
@@ -122,6 +117,17 @@ namespace UnityEngine
 				s_pendingLevel = null;
 				LoadNow(level);
 			}
+		}
+
+		// Start for each live behaviour that has not had it, as the engine does before physics and the updates.
+		public static void StartPending()
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (Live(mb) && !mb.m_started)
+				{
+					mb.m_started = true;
+					Message(mb, "Start", null, false);
+				}
 		}
 
 		// Destroys everything (kept objects too) and clears prefabs and host records; scenes stay registered.

@@ -407,6 +407,9 @@ public static class Scenes
 	{
 		GameObject scripts = Level();
 		GameObject next = LabelButton("Next", "Next");
+		GameObject clear = Sprite("Clear");	// released, it closes the screen as Next does
+		Add<Collider>(clear);
+		Add<TutorialButtonClear>(clear);
 		Texture2D[] images = new Texture2D[28];
 		for (int i = 0; i < images.Length; i++)
 			images[i] = Tex("TutorialImage" + i, 512, 512);
@@ -415,6 +418,7 @@ public static class Scenes
 			c.m_background = Sprite("TutorialBackground");
 			c.m_text = Text("TutorialText", "");
 			c.m_next = next;
+			c.m_tutorialContinueBtn = clear;
 			c.m_tutorialImageTextures = images;
 		});
 		Sprite("TutorialImage", "TutorialImage");
@@ -467,15 +471,18 @@ public static class Scenes
 		});
 		Add<Adverts>(scripts).m_advertUpsellAds = UpsellAds();
 		Add<Lighting>(scripts);
-		Add<InGameMenu>(Make("InGameMenu", "InGameMenu"));
+		InGameMenu inGameMenu = Add<InGameMenu>(Make("InGameMenu", "InGameMenu"));
 
 		// the HUD
 		GameObject cam = Make("MainCamera", "MainCamera", null, V(0, 20, -20));
 		Add<Camera>(cam);
-		Add<PlayerCamera>(cam);
+		GameObject cameraDust = Prefab("CameraDust");
+		Particles(cameraDust);
+		Add<PlayerCamera>(cam).m_pfxDust = cameraDust;
 		Add<ThumbLeft>(Sprite("ThumbLeft", "ThumbLeft", null, V(-4, 10, -16)));
 		Add<ThumbRight>(Sprite("ThumbRight", "ThumbRight", null, V(4, 10, -16)));
 		Button("BuyButton", "InputBtn");
+		Button("Pause").GetComponent<UIButton>().AddInputDelegate((ref POINTER_INFO a_ptr) => { if (a_ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) inGameMenu.PauseGame(); });
 		Add<DropBtn>(Button("DropButton", "DropBtn"));
 		Text("AnnouncementShadow", "", null, Text("Announcement", "", "Announcement"));
 		Text("CashTotal", "", "CashTotal");
@@ -495,7 +502,7 @@ public static class Scenes
 		Hidden(Sprite("AdvertBackground", "AdvertBackground"));
 		Hidden(Text("AdvertText", "Remove the adverts in the main menu.", "AdvertText"));
 		Button("AdvertPurchase", "AdvertPurchaseBtn");
-		Hidden(Sprite("AdvertUpsell", "AdvertUpsell"));
+		Hidden(Sprite("AdvertUpsell", "AdvertUpsell")).renderer.material.mainTexture = scripts.GetComponent<Adverts>().m_advertUpsellAds[0];
 
 		// power-ups
 		Add<ObjectDropController>(Make("ObjectDropController", "ObjectDropController"), c =>
@@ -511,7 +518,7 @@ public static class Scenes
 		Add<Animation>(player);
 		Add<NetworkView>(player);
 		Add<Player>(player).m_guns = Weapons(bullet);
-		Add<PCControls>(player).m_cheatAllWeapons = true;
+		Add<PCControls>(player);
 		Add<PlayerTargetLock>(Trigger("TargetLock", null, player)).m_parent = player;
 		Add<Instantiate>(Make("PlayerSpawn")).craft = player;
 
@@ -553,6 +560,17 @@ public static class Scenes
 			c.m_purchaseCode = "unlockShotgun";
 		});
 		Add<GunWall>(Sprite("ShotgunOnWall", null, gun));
+
+		// a wall gun sold for cash
+		GameObject carbine = Trigger("CarbineWall", "BuyGun", null, V(-5, 0, -10));
+		Add<BuyGun>(carbine, c =>
+		{
+			c.m_cost = 400;
+			c.m_costForAmmo = 200;
+			c.m_weaponNum = 2;
+			c.m_nameOfObject = "Carbine";
+		});
+		Add<GunWall>(Sprite("CarbineOnWall", null, carbine));
 
 		// the gun box and the places it moves between, with their lights
 		GameObject box = Prefab("GunBox", "GunBox");

@@ -123,6 +123,7 @@ public class Adverts : MonoBehaviour{
 		if( debug ){
 			debug.renderer.enabled = false;
 			debug.GetComponent<UIButton>().controlIsEnabled = false;
+			debug.GetComponent<UIButton>().AddInputDelegate(AdvertPurchaseBtn);
 		}
 		#endregion
 		#region Set Adverts Text
@@ -237,6 +238,14 @@ public class Adverts : MonoBehaviour{
 	#endregion
 	
 	#region Functions
+	// Back to the menu, which opens the shop where Remove Adverts is sold.
+	void AdvertPurchaseBtn(ref POINTER_INFO ptr){
+		if( ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.TAP ){
+			PlayerPrefs.SetInt("MainMenuAutoMoveTo", 1);
+			Application.LoadLevel("LoadingToMainMenu");
+		}
+	}
+	
 	public void ShowBanner ()
 	{	
 		GameObject constantObj = GameObject.FindWithTag("ConstantObj");

@@ -78,6 +78,18 @@ public class Gameplay : MonoBehaviour
 		m_decals.Add(a_decal);
 	}
 
+	void Start()
+	{
+		//the level's Z-Bucks label, kept up to date by ConstantObj as the menu's is
+		GameObject constantObj = GameObject.FindWithTag("ConstantObj");
+		GameObject zBucksTotal = GameObject.FindWithTag("Z-BucksTotal");
+		if(constantObj && zBucksTotal)
+		{
+			constantObj.GetComponent<ConstantObj>().m_zBucksTotalObj = zBucksTotal;
+			constantObj.GetComponent<ConstantObj>().UpdateZBucks();
+		}
+	}
+
 	void Update()
 	{
 		if(m_gameOver)
@@ -89,6 +101,7 @@ public class Gameplay : MonoBehaviour
 			GameObject constantObj = GameObject.FindWithTag("ConstantObj");
 			if(constantObj)
 				constantObj.GetComponent<ConstantObj>().WriteToDBPlayerDirection(m_wave, "died");
+			GameObject.FindWithTag("InGameMenu").GetComponent<InGameMenu>().ShowGameOverMenu();
 			return;
 		}
 		//intermission, with the advert and its countdown

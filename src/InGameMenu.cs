@@ -1,15 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// Pauses play (tag InGameMenu). Pause is Time.timeScale 0; the menu shows a resume button, the
-/// tutorial pause lasts while a tutorial screen shows.
+/// Pauses play (tag InGameMenu). Pause is Time.timeScale 0; the menu shows a resume button and a
+/// main menu button, the tutorial pause lasts while a tutorial screen shows. Once the game is over
+/// the menu shows with the main menu button alone.
 /// </summary>
 public class InGameMenu : MonoBehaviour
 {
 	public Rect m_resumeBtnPos = new Rect(380, 280, 200, 80);
+	public Rect m_mainMenuBtnPos = new Rect(380, 380, 200, 80);
 
 	private bool m_paused = false;
 	private bool m_showMenu = false;
+	private bool m_gameOver = false;
 	private bool m_tutorialPause = false;
 	private float m_timeScaleStore = 1.0f;
 
@@ -23,6 +26,12 @@ public class InGameMenu : MonoBehaviour
 		Pause();
 		m_showMenu = true;
 		m_tutorialPause = false;
+	}
+
+	public void ShowGameOverMenu()
+	{
+		m_showMenu = true;
+		m_gameOver = true;
 	}
 
 	/// <summary>
@@ -73,7 +82,14 @@ public class InGameMenu : MonoBehaviour
 		if( !m_showMenu )
 			return;
 
-		if( GUI.Button(m_resumeBtnPos, "Resume") )
+		if( !m_gameOver && GUI.Button(m_resumeBtnPos, "Resume") )
 			Resume();
+
+		//back to the menu the way the back key goes
+		if( GUI.Button(m_mainMenuBtnPos, "Main Menu") )
+		{
+			Time.timeScale = 1.0f;
+			Application.LoadLevel("LoadingToMainMenu");
+		}
 	}
 }

@@ -83,6 +83,9 @@ public class TutorialController : MonoBehaviour
 			m_next.transform.GetChild(0).gameObject.transform.renderer.enabled = m_tutorialActive;
 		}
 		
+		if( m_tutorialContinueBtn )
+			m_tutorialContinueBtn.GetComponent<TutorialButtonClear>().SetActive(m_tutorialActive);
+		
 		// Thumb positions
 		if( m_thumbRight && m_thumbLeft )
 		{

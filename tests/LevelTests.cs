@@ -69,6 +69,7 @@ public class LevelTests
 		Assert.Equal(12f, CurrentGun.GetClip());
 		Assert.Equal(58f, CurrentGun.GetAmmo());
 
+		TestHost.Cheats();
 		TestHost.Type("key 3");
 		Assert.Equal(2, P.GetCurrentGunIndex());
 		TestHost.Type("key q");
@@ -249,6 +250,10 @@ public class LevelTests
 		TestHost.Type("click 480 320", "frames 10");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(P.transform.position.x > 0f);
+		TestHost.Type("tap Pause", "frames 1");	// the touch HUD's pause button
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains(Engine.GuiDrawn, l => l.Contains("Resume"));
+		TestHost.Type("click 480 320");
 
 		TestHost.Type("load Tutorial", "touch Player Tutorial_intro", "frames 1");
 		InGameMenu menu = GameObject.FindWithTag("InGameMenu").GetComponent<InGameMenu>();
@@ -260,9 +265,23 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void GameOver_TheMenuOffersMainMenuAlone_ItLeadsBackToTheMenu()
+	{
+		Level("Game");
+		Assert.Equal("15", O("ZBucksTotal").GetComponent<SpriteText>().Text);	// the level's label from the start
+		Until(() => P.GetIsDead());
+		TestHost.Type("frames 1");
+		Assert.Contains(Engine.GuiDrawn, l => l.Contains("Main Menu"));
+		Assert.DoesNotContain(Engine.GuiDrawn, l => l.Contains("Resume"));
+		TestHost.Type("click 480 420", "frames 330");
+		Assert.Equal("MainMenu1", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void Tutorial_TopicsOpenOnce_NextSteps_FinishAfter17Screens_MoveOnAfter300s()
 	{
 		Level("Tutorial", "--platform", "WindowsPlayer");
+		TestHost.Cheats();
 		TestHost.Type("key g", "frames 5");
 		Vector3 scale = O("TutorialArrow").transform.localScale;
 		TestHost.Type("frames 5");
@@ -280,7 +299,7 @@ public class LevelTests
 		}
 		Assert.False(O("TutorialArrow"));
 		Assert.Equal("TutorialImage17", O("TutorialImage").renderer.material.mainTexture.name);	// the finish screen
-		TestHost.Type("tap Next", "frames 1");
+		TestHost.Type("clickon Clear", "frames 1");	// the clear button closes it as Next does
 		Assert.False(O("TutorialImage").renderer.enabled);
 		TestHost.Type("frames 8990");
 		Assert.False(O("TutorialImage").renderer.enabled);
@@ -295,6 +314,7 @@ public class LevelTests
 	public void WeaponSwitching_CurrentRefills_SecondarySwaps_OtherReplacesTheSecondary()
 	{
 		Level("Game", "--platform", "WindowsPlayer");
+		TestHost.Cheats();
 		TestHost.Type("key q");	// nothing to swap with
 		Assert.Equal(0, P.GetCurrentGunIndex());
 		Assert.Equal(-1, P.GetSecondaryGunIndex());
@@ -313,6 +333,7 @@ public class LevelTests
 	{
 		Level("Game", "--platform", "WindowsPlayer");
 		Assert.True(P.IsAmmoFull());
+		TestHost.Cheats();
 		TestHost.Type("button 0 down", "frames 1", "button 0 up", "frames 1");
 		Assert.False(P.IsAmmoFull());
 		TestHost.Type("key 1");	// the current one again: refilled
@@ -340,7 +361,10 @@ public class LevelTests
 		if (a_armour)
 			TestHost.Type("touch Player VendingARMOUR", "key e");
 		if (a_godMode)
+		{
+			TestHost.Cheats();
 			TestHost.Type("key g");
+		}
 		foreach (string hit in a_hits.Split(' '))
 			P.TakeDamage(float.Parse(hit));
 		Assert.Equal(a_health, P.GetHealth());

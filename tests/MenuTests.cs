@@ -169,7 +169,9 @@ public class MenuTests
 	{
 		// A chemical bomb that kills three zombies unlocks an achievement.
 		TestHost.Start("--platform", "WindowsPlayer");
-		Type("frames 10", "tap Play", "frames 30", "tap Level1", "frames 530", "key g");
+		Type("frames 10", "tap Play", "frames 30", "tap Level1", "frames 530");
+		TestHost.Cheats();
+		Type("key g");
 		string[] blast = { "key [", "button 0 down", "frames 2", "button 0 up", "frames 1",
 			"touch Bomb#1/BombBlast Zombie#1", "touch Bomb#1/BombBlast Zombie#2", "touch Bomb#1/BombBlast Zombie#3", "frames 91" };
 		Type(blast);

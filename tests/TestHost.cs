@@ -38,6 +38,12 @@ public static class TestHost
 		return Capture(() => Assert.True(Program.Start(options)));
 	}
 
+	// The desktop debug keys, off as the game ships: a test that presses them turns them on first.
+	public static void Cheats()
+	{
+		GameObject.FindWithTag("Player").GetComponent<PCControls>().m_cheatAllWeapons = true;
+	}
+
 	// Types each command as a player would and returns what the host printed.
 	public static string Type(params string[] a_lines)
 	{

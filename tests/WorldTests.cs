@@ -59,6 +59,8 @@ public class WorldTests
 		Assert.Equal(6, All("BloodDecal").Length);
 		Frames(700, () => Game.GetWave() == 2);
 		Assert.Equal(2, Game.GetWave());
+		Assert.False(GameObject.FindWithTag("Scripts").GetComponent<Adverts>().IsAdvertShowing() || AdBinding.bannerCreated);	// the intermission's advert is gone
+		Assert.False(GameObject.FindWithTag("AdvertText").renderer.enabled);
 		TestHost.Type("frames 600");
 		Assert.Empty(All("BloodDecal"));
 		Assert.Equal(9, Enemies().Length);
@@ -80,12 +82,14 @@ public class WorldTests
 		Assert.True(text.renderer.enabled);
 		Assert.EndsWith("Next wave starting in: 19", text.GetComponent<SpriteText>().Text);
 		Assert.Contains(Engine.GuiDrawn, l => l.Contains("PhoneAdvert"));
+		Assert.StartsWith("UpsellAd", Engine.FindAny("AdvertUpsell").renderer.material.mainTexture.name);
 
-		Frames(700, () => Game.GetWave() == 2);
-		Assert.False(adverts.IsAdvertShowing());
-		Assert.False(AdBinding.bannerCreated);
-		Assert.False(text.renderer.enabled);
-		Assert.Empty(Engine.GuiDrawn);
+		// Its remove-adverts button leads to the menu's shop.
+		TestHost.Type("tap AdvertPurchase");
+		Frames(600, () => Application.loadedLevelName == "MainMenu1" && Camera.main.transform.position.x == 20f);
+		Assert.Equal("MainMenu1", Application.loadedLevelName);
+		Assert.Equal(20f, Camera.main.transform.position.x);
+		Assert.True(Engine.FindAny("UpgradesList").GetComponent<UIControl>().controlIsEnabled);
 	}
 
 	[Fact]
@@ -200,7 +204,9 @@ public class WorldTests
 	public void AProximityMine_PlacedAtHisFeet_GoesOffWhenAnEnemyEntersIt_SharingItsDamage()
 	{
 		TestHost.Start("--platform", "WindowsPlayer");
-		TestHost.Type("load Game", "key ]", "frames 1");
+		TestHost.Type("load Game");
+		TestHost.Cheats();
+		TestHost.Type("key ]", "frames 1");
 		Fire();
 		GameObject mine = All("Mine")[0];
 		Assert.Equal(new Vector3(0, 1, 0), mine.transform.position);
@@ -220,7 +226,9 @@ public class WorldTests
 	{
 		TestHost.Start("--platform", "WindowsPlayer");
 		TapJoyBinding.TestGrantTapPoints(20);
-		TestHost.Type("frames 460", "tap Instructions", "frames 30", "tap UpgradeBtn#1", "load Game", "key [", "frames 1");
+		TestHost.Type("frames 460", "tap Instructions", "frames 30", "tap UpgradeBtn#1", "load Game");
+		TestHost.Cheats();
+		TestHost.Type("key [", "frames 1");
 		Drop bombs = All("ChemicalBomb")[0].GetComponent<Drop>();
 		Assert.Equal(6f, bombs.GetAmmo());
 
@@ -283,10 +291,9 @@ public class WorldTests
 		Drops.m_dropPercentage = 100;
 		for (int i = 0; i < 50; i++)
 			Drops.DropObject(new Vector3(i, 0, 0));
-		TestHost.Type("frames 1");
 		Assert.Equal(new int[] { 1, 2, 3 }, PowerUps().Select(p => p.GetComponent<ObjectDropType>().m_dropObjectID).OrderBy(n => n));
 
-		// bullet time: time at 0.4 for its 5 s (12.5 s of play), with its icon
+		// bullet time, touched in the frame it dropped: time at 0.4 for its 5 s (12.5 s of play), with its icon
 		TestHost.Type("touch Player BulletTime", "frames 1");
 		Assert.Equal(0.4f, Time.timeScale);
 		Assert.True(Engine.FindAny("BulletTimeIcon").renderer.enabled);
@@ -321,7 +328,9 @@ public class WorldTests
 	static void BreakTheEntry()
 	{
 		TestHost.Start("--platform", "WindowsPlayer");
-		TestHost.Type("load Game", "key g");
+		TestHost.Type("load Game");
+		TestHost.Cheats();
+		TestHost.Type("key g");
 		Frames(900, () => Entry.IsBroken());
 		Assert.True(Entry.IsBroken());
 	}

@@ -658,6 +658,7 @@ public static class Scenes
 		float[] clips = { 12, 6, 20, 32, 6, 30, 5, 100, 40, 1, 1, 50 };
 		float[] damage = { 2, 6, 3, 1.5f, 8, 3, 15, 2, 3, 20, 12, 1 };
 		float[] delays = { 0.25f, 0.8f, 0.2f, 0.08f, 0.6f, 0.12f, 1.2f, 0.05f, 0.1f, 1.0f, 1.0f, 0.05f };
+		string doubleAmmo = Code<Drop>("m_doubleAmmoItemID");
 		GameObject[] guns = new GameObject[14];
 		for (int i = 0; i < names.Length; i++)
 		{
@@ -670,7 +671,7 @@ public static class Scenes
 				c.m_damage = damage[n];
 				c.m_fireDelay = delays[n];
 				c.m_projectile = a_bullet;
-				c.m_doubleAmmoItemID = Code<Drop>("m_doubleAmmoItemID");
+				c.m_doubleAmmoItemID = doubleAmmo;
 			});
 		}
 		guns[12] = DropWeapon("ProximityMine", "Mine");

@@ -152,10 +152,9 @@ public class BuyGun : MonoBehaviour
 				{
 					ColorCheck(gameObject, m_tintUnavailable);
 					m_locked = true;
-					// A locked gun uses the same text for the gun and for its ammo, and both quote
-					// m_costZBucks.
+					// A locked gun quotes m_costZBucks for the gun and m_costForAmmoZBucks for its ammo.
 					m_description = m_nameOfObject + " Locked. Instant Purchase = " + m_costZBucks + " Z-Bucks or unlock permanently for " + constantObj.GetComponent<ConstantObj>().GetZBuckItemCost(m_purchaseCode) + " Z-Bucks via the main menu";
-					m_descriptionAmmo = m_nameOfObject + " Locked. Instant Purchase = " + m_costZBucks + " Z-Bucks or unlock permanently for " + constantObj.GetComponent<ConstantObj>().GetZBuckItemCost(m_purchaseCode) + " Z-Bucks via the main menu";
+					m_descriptionAmmo = m_nameOfObject + " Locked. Instant Purchase = " + m_costForAmmoZBucks + " Z-Bucks or unlock permanently for " + constantObj.GetComponent<ConstantObj>().GetZBuckItemCost(m_purchaseCode) + " Z-Bucks via the main menu";
 				}
 			}
 		}
@@ -176,11 +175,12 @@ public class BuyGun : MonoBehaviour
 			acquiredViaZBucks = true;	
 		}
 		
-		//Check if this Gun is the same as the Player's Current and Check if Ammo is Full.
-		if(m_player.GetComponent<Player>().GetCurrentGunIndex() == m_weaponNum)
+		//Check if this Gun is the same as the Player's Current (or his empty secondary, as GetDescription offers ammo for it) and Check if Ammo is Full.
+		bool secondaryOutOfAmmo = m_player.GetComponent<Player>().GetSecondaryGunIndex() == m_weaponNum && m_player.GetComponent<Player>().IsOutOfAmmoSecondaryGun() == true;
+		if(m_player.GetComponent<Player>().GetCurrentGunIndex() == m_weaponNum || secondaryOutOfAmmo)
 		{
 			//Is Room for Ammo, continue to check cost..
-			if(m_player.GetComponent<Player>().IsAmmoFull() == true)
+			if(secondaryOutOfAmmo == false && m_player.GetComponent<Player>().IsAmmoFull() == true)
 			{
 				//Cancel Purchase.
 				return false;

@@ -20,7 +20,7 @@ public class Door : MonoBehaviour
 
         // sets colliders to trigger instead of physics
         transform.GetChild(0).collider.isTrigger = true;
-        if (transform.GetChild(1))
+        if (transform.childCount > 1)
         {
             transform.GetChild(1).collider.isTrigger = true;
         }
@@ -85,7 +85,7 @@ public class Door : MonoBehaviour
         // open door
         transform.GetChild(0).hingeJoint.breakForce = 1.0f;
         transform.GetChild(0).collider.isTrigger = false;
-        if (transform.GetChild(1))
+        if (transform.childCount > 1)
         {
             transform.GetChild(1).hingeJoint.breakForce = 1.0f;
             transform.GetChild(1).collider.isTrigger = false;

@@ -31,8 +31,8 @@ public class PCControls : MonoBehaviour
 	
 	void Update () {
 		// Mobile builds leave all input to the touch controls.
-		if (m_scriptsObject.GetComponent<GameSettings>().IsForMobile()) return;
 		if (!networkView.isMine) return;
+		if (m_scriptsObject.GetComponent<GameSettings>().IsForMobile()) return;
 		if (m_cheatScreenshotPause) {
 			if (Input.GetKeyDown("p")) {
 				if (m_inGameMenu) {

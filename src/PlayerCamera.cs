@@ -34,12 +34,12 @@ public class PlayerCamera : MonoBehaviour
 	
 	/// <summary>
 	/// Each call starts a new shake at full amplitude, so calling again mid-shake starts the 0.4 s
-	/// window over.
+	/// window over; false ends it centred.
 	/// </summary>
 	public void SetCameraShake(bool a_shake)
 	{
 		m_shake = a_shake;
-		m_shakeMovementVal = m_shakeMovement;
+		m_shakeMovementVal = a_shake ? m_shakeMovement : 0;
 		m_shakeTimer = 0;
         m_shakeDurationTimer = 0;
 	}

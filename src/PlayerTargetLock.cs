@@ -23,7 +23,9 @@ public class PlayerTargetLock : MonoBehaviour
 			int layerMask = 1 << 9;
 			if (Physics.Linecast(start, end, out hit, layerMask))
 			{
-				// Something inbetween
+				// Something inbetween: a locked target hidden now is dropped
+				if (m_target == other.gameObject)
+					m_target = null;
 			}
 			else
 			{

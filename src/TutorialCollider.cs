@@ -12,16 +12,17 @@ public class TutorialCollider : MonoBehaviour
 	
 	void OnTriggerEnter(Collider a_object)
 	{
-		if(a_object.tag == m_target)
+		if(enabled && a_object.tag == m_target)
 		{
 			GameObject.FindWithTag("Scripts").GetComponent<TutorialController>().TutorialStatus(m_status);
-			// Removing the zone keeps it from firing again.
+			// Disabling and removing the zone keeps it from firing again, even in the same step.
 			Kill();
 		}
 	}
 	
 	void Kill()
 	{
+		enabled = false;
 		foreach(GameObject l_killObject in m_killObjectsOnDestroy)
 		{
 			Destroy(l_killObject);

@@ -292,15 +292,14 @@ public class TutorialController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The status is stored before the duplicate check, so a rejected topic still replaces the
-	/// current status.
+	/// A topic already shown once is rejected and leaves the current status as it is.
 	/// </summary>
 	public void TutorialStatus(string a_tutorialStatus, bool a_bypassStatusCheck = false)
 	{
-		m_tutorialStatus = a_tutorialStatus;
-		
-		if( StatusExists(m_tutorialStatus) && !a_bypassStatusCheck )
+		if( StatusExists(a_tutorialStatus) && !a_bypassStatusCheck )
 			return;
+		
+		m_tutorialStatus = a_tutorialStatus;
 		
 		if( m_tutorialStatus == "intro" )
 		{

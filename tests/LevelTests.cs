@@ -56,6 +56,11 @@ public class LevelTests
 	{
 		Level("Game", "--platform", "WindowsPlayer");
 		Assert.False(O("ThumbLeft"));
+		GameObject remote = new GameObject("RemotePlayer");	// a copy another machine owns reads no input
+		remote.AddComponent<NetworkView>().isMine = false;
+		remote.AddComponent<PCControls>();
+		TestHost.Type("frames 1");
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
 		TestHost.Type("mouse 480 600", "axis Horizontal 1", "frames 30", "axis Horizontal 0");
 		Assert.Equal(8f, P.transform.position.x, 1);
 		Assert.True(P.animation.IsPlaying("right"));
@@ -190,6 +195,22 @@ public class LevelTests
 		Assert.Equal(50, P.GetCash());
 		Assert.False(O("Wall"));
 		Assert.Equal("", Announcement);
+
+		// A door of a single leaf opens the same way.
+		GameObject door = new GameObject("SingleDoor");
+		GameObject leaf = new GameObject("SingleLeaf");
+		leaf.tag = "Door";
+		leaf.AddComponent<Collider>().isTrigger = true;
+		leaf.AddComponent<HingeJoint>();
+		leaf.transform.parent = door.transform;
+		Door single = door.AddComponent<Door>();
+		single.m_cost = 50;
+		single.m_collision = new GameObject[0];
+		TestHost.Type("part Player DoorLeft", "frames 1", "touch Player SingleLeaf", "key e", "frames 1");
+		Assert.Equal(0, P.GetCash());
+		Assert.False(single.GetActive());
+		Assert.Equal("", Announcement);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
 	}
 
 	[Fact]
@@ -299,6 +320,7 @@ public class LevelTests
 		}
 		Assert.False(O("TutorialArrow"));
 		Assert.Equal("TutorialImage17", O("TutorialImage").renderer.material.mainTexture.name);	// the finish screen
+		GameObject.FindWithTag("Scripts").GetComponent<TutorialController>().TutorialStatus("intro");	// seen already: refused, the finish screen stays current
 		TestHost.Type("clickon Clear", "frames 1");	// the clear button closes it as Next does
 		Assert.False(O("TutorialImage").renderer.enabled);
 		TestHost.Type("frames 8990");
@@ -348,6 +370,27 @@ public class LevelTests
 		TestHost.Type("key 0");
 		Assert.Equal(9, P.GetCurrentGunIndex());
 		Assert.True(P.IsAmmoFull());
+
+		// The wall of an empty secondary sells it ammo, at the ammo price it offers.
+		TestHost.Type("key g", "key 2", "button 0 down");
+		Until(() => CurrentGun.GetAmmo() == 0f);
+		TestHost.Type("button 0 up", "key q", "touch Player ShotgunWall", "frames 1");
+		Assert.StartsWith("Shotgun Locked. Instant Purchase = 1 Z-Bucks", Announcement);
+		TestHost.Type("key e");
+		Assert.Equal(14f, ZBucks);
+		Assert.Equal(1, P.GetCurrentGunIndex());
+		Assert.True(P.IsAmmoFull());
+	}
+
+	[Fact]
+	public void TargetLock_AnEnemyGoneBehindAWallIsNoLongerTheTarget()
+	{
+		Level("Game", "--platform", "WindowsPlayer");
+		TestHost.Type("frames 70", "touch Player/TargetLock Zombie", "frames 1");
+		AI zombie = GameObject.FindWithTag("Enemy").GetComponent<AI>();
+		zombie.transform.position = new Vector3(-20, 0, 10);	// the wall at (-10, 0, 5) stands between
+		TestHost.Type("frames 1", "button 0 down", "frames 1", "button 0 up", "frames 30");
+		Assert.Equal(10f, zombie.m_health);
 	}
 
 	[Theory]

@@ -24,7 +24,16 @@ public class KillRadius : MonoBehaviour
 	
 	public void DamageSurroundEnemies()
 	{
-		int numKilled = 1;
+		int numKilled = 0;
+		
+		// Enemies destroyed inside get no OnTriggerExit
+		for ( int i = m_inRadius.Count - 1; i >= 0; --i )
+		{
+			if ( ( m_inRadius[i] as GameObject ) == null )
+			{
+				m_inRadius.RemoveAt( i );
+			}
+		}
 		
 		for ( int i = 0; i < m_inRadius.Count; ++i )
 		{
@@ -44,19 +53,19 @@ public class KillRadius : MonoBehaviour
 			}
 		}
 		
-		if ( m_inRadius.Count >= 3 )
+		if ( numKilled >= 3 )
 		{
 			GameObject openFeint = GameObject.FindWithTag( "OpenfeintObj" );
 			openFeint.GetComponent<OpenFeintDOA>().UnlockAchievement( 1143352 );
 		}
 		
-		if ( m_inRadius.Count >= 5 )
+		if ( numKilled >= 5 )
 		{
 			GameObject openFeint = GameObject.FindWithTag( "OpenfeintObj" );
 			openFeint.GetComponent<OpenFeintDOA>().UnlockAchievement( 1143382 );
 		}
 		
-		if ( m_inRadius.Count >= 7 )
+		if ( numKilled >= 7 )
 		{
 			GameObject openFeint = GameObject.FindWithTag( "OpenfeintObj" );
 			openFeint.GetComponent<OpenFeintDOA>().UnlockAchievement( 1143392 );

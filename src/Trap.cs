@@ -100,7 +100,7 @@ public class Trap : MonoBehaviour
 
 	public void PowerDisabled()
 	{
-		m_powerEnabled = true;
+		m_powerEnabled = false;
 	}
 
 	public int GetIndexID()
@@ -110,13 +110,14 @@ public class Trap : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Children must be found here, before ActiviateTrap, because it needs the switches, gouts and
-	/// trap object.
+	/// Children and the device sound setting must be found here, before ActiviateTrap, because it
+	/// needs the switches, gouts, trap object and sound setting.
 	/// </summary>
 	void Awake() 
 	{
 		//retrieve children objects
 		GetChildrenObjects(gameObject);
+		m_deviceSoundEnabled = GameObject.FindWithTag("ConstantObj").GetComponent<ConstantObj>().DeviceSoundEnabled();
 		//update
 		if(m_trapActive)
 			ActiviateTrap();
@@ -129,7 +130,6 @@ public class Trap : MonoBehaviour
 		m_player = GameObject.FindWithTag("Player");
 		m_inGameMenu = GameObject.FindWithTag("InGameMenu");
 		m_scripts = GameObject.FindWithTag("Scripts");
-		m_deviceSoundEnabled = GameObject.FindWithTag("ConstantObj").GetComponent<ConstantObj>().DeviceSoundEnabled();
 		//masher start positions
 		if(m_masherAObj && m_masherBObj)
 		{
@@ -155,7 +155,7 @@ public class Trap : MonoBehaviour
 			if(!go)
 			{
 				m_objectsInRadius.RemoveAt(i);
-				i = 0;
+				i = -1;
 				continue;
 			}
 			if(go.GetComponent<AI>())
@@ -163,7 +163,7 @@ public class Trap : MonoBehaviour
 				if(go.GetComponent<AI>().IsDead())
 				{
 					m_objectsInRadius.RemoveAt(i);
-					i = 0;
+					i = -1;
 				}
 			}
 			else if(go.GetComponent<Player>())
@@ -171,7 +171,7 @@ public class Trap : MonoBehaviour
 				if(go.GetComponent<Player>().GetIsDead())
 				{
 					m_objectsInRadius.RemoveAt(i);
-					i = 0;
+					i = -1;
 				}
 			}
 		}
@@ -629,8 +629,6 @@ public class Trap : MonoBehaviour
 					return;
 				}
 			}
-			//add object
-			m_objectsInRadius.Add(a_collider.gameObject);
 		}
     }
 }

@@ -153,8 +153,9 @@ public class WorldTests
 	public void TrapDamage_EnemiesShareIt_ThePlayerTakesHisFull10_TheTurretShootsOnlyTheFirstEnemy()
 	{
 		TestHost.Start();
-		TestHost.Type("load Game");
+		TestHost.Type("load Game", "touch MasherTrap Player");
 		BuyTrap("MasherTrap");
+		TestHost.Type("part MasherTrap Player");	// in it before it was on, then out: never hit
 		TestHost.Type("frames 70", "touch MasherTrap Player", "touch MasherTrap Zombie", "frames 1");
 		Assert.Equal(2f, Enemies()[0].m_health);		// 16 shared with the player
 		Assert.Equal(90f, Me.GetHealth());
@@ -219,6 +220,27 @@ public class WorldTests
 		Assert.False(mine);
 		Assert.Empty(Enemies());				// 40 shared by two
 		Assert.Equal(520, Me.GetCash());
+	}
+
+	[Fact]
+	public void TwoMinesOnOneSpot_TheSecondSharesItsBlastOnlyAmongTheLivingInside()
+	{
+		TestHost.Start("--platform", "WindowsPlayer");
+		TestHost.Type("load Game");
+		TestHost.Cheats();
+		TestHost.Type("key ]", "frames 1");
+		Fire();
+		TestHost.Type("frames 20");
+		Fire();
+		TestHost.Type("frames 300");
+		for (int i = 1; i <= 4; i++)
+			TestHost.Type("touch Mine#1/MineBlast Zombie#" + i, "touch Mine#2/MineBlast Zombie#" + i);
+		TestHost.Type("touch Mine#2/MineBlast Zombie#5");
+		AI last = Enemies()[4];
+		TestHost.Type("touch Mine#1 Zombie", "frames 2");	// 40 shared by four kills them
+		Assert.Single(Enemies());
+		TestHost.Type("touch Mine Zombie", "frames 2");		// 40 on the one left alive
+		Assert.True(last == null);
 	}
 
 	[Fact]

@@ -335,9 +335,6 @@ public class Adverts : MonoBehaviour{
 					}
 	
 				}
-	
-				AdMobBinding.rotateToOrientation( DeviceOrientation.LandscapeLeft );
-				Screen.orientation = ScreenOrientation.LandscapeLeft;		
 			}
 		}
 	}

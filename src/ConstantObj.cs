@@ -556,6 +556,7 @@ public class ConstantObj : MonoBehaviour {
 	
 	public void RefreshCheckInternetConnection()
 	{
+	    m_isConnectedToInternet = false;
 	    if (iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaWiFiNetwork || 
 	        iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaCarrierDataNetwork )
 	    {
@@ -724,7 +725,7 @@ public class ConstantObj : MonoBehaviour {
 		
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Escape))
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				// go back to main menu
 			    if (Application.loadedLevelName == "Game" || Application.loadedLevelName == "Tutorial" || Application.loadedLevelName == "Loading" || Application.loadedLevelName == "LoadingTutorial")

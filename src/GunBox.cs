@@ -93,7 +93,7 @@ public class GunBox : MonoBehaviour
 			if ( m_constantObj.GetComponent<ConstantObj>().CheckItemZBucksIsUnlocked( m_purchaseCode ) == true )
 			{
 				m_actualPurchasesBeforeMove =
-					Random.Range( m_minPurchasesBeforeMove, m_maxPurchasesBeforeMove );
+					Random.Range( m_minPurchasesBeforeMove, m_maxPurchasesBeforeMove + 1 );
 			}			
 		}
 	}

@@ -63,13 +63,13 @@ public class MenuLight : MonoBehaviour
 	{
         GameObject g = gameObject;
 
-		g.renderer.sharedMaterial.SetColor("_Emission", new Color(0.0f,0.0f,0.0f));
+		g.renderer.material.SetColor("_Emission", new Color(0.0f,0.0f,0.0f));
 	}
 
 	private void AllLightsIntensity(float a_lightIndesity, Color a_objectColor, int a_lightRange)
 	{
 		GameObject g = gameObject;
-		g.renderer.sharedMaterial.SetColor("_Emission", a_objectColor);
+		g.renderer.material.SetColor("_Emission", a_objectColor);
 		g.transform.GetChild(0).GetComponent<Light>().intensity = a_lightIndesity;
 		g.transform.GetChild(0).GetComponent<Light>().range = a_lightRange;
 	}

@@ -34,8 +34,8 @@ public class OpenFeintDOA: MonoBehaviour {
 	}
 	
 	void OpenFeintBtn ( ref POINTER_INFO ptr ) {
-		// Reacts only to tap, release and no-change pointer events and ignores the rest.
-		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.NO_CHANGE) { //When tapping the button
+		// Reacts only to tap and release pointer events and ignores the rest.
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE) { //When tapping the button
 			//Check connection to internet first
 			GameObject Link = GameObject.FindWithTag("ConstantObj");
 			if (Link) {

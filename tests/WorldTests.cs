@@ -201,13 +201,19 @@ public class WorldTests
 		TestHost.Type("button 0 down", "frames 1", "button 0 up", "frames 1");
 	}
 
-	[Fact]
-	public void AProximityMine_PlacedAtHisFeet_GoesOffWhenAnEnemyEntersIt_SharingItsDamage()
+	// A level on the desktop, the proximity mines in hand (a debug key).
+	static void HoldingMines()
 	{
 		TestHost.Start("--platform", "WindowsPlayer");
 		TestHost.Type("load Game");
 		TestHost.Cheats();
 		TestHost.Type("key ]", "frames 1");
+	}
+
+	[Fact]
+	public void AProximityMine_PlacedAtHisFeet_GoesOffWhenAnEnemyEntersIt_SharingItsDamage()
+	{
+		HoldingMines();
 		Fire();
 		GameObject mine = All("Mine")[0];
 		Assert.Equal(new Vector3(0, 1, 0), mine.transform.position);
@@ -225,10 +231,7 @@ public class WorldTests
 	[Fact]
 	public void TwoMinesOnOneSpot_TheSecondSharesItsBlastOnlyAmongTheLivingInside()
 	{
-		TestHost.Start("--platform", "WindowsPlayer");
-		TestHost.Type("load Game");
-		TestHost.Cheats();
-		TestHost.Type("key ]", "frames 1");
+		HoldingMines();
 		Fire();
 		TestHost.Type("frames 20");
 		Fire();

@@ -8,18 +8,18 @@ using System.Collections;
 public class PFXController : MonoBehaviour {
 	public GameObject m_pfxObject;
 	
-	private int m_m_pfxObjectObjectIndex = 0;
-	private int m_m_pfxObjectObjectPoolAmount = 20;
-	private ArrayList m_m_pfxObjectObjectPool = new ArrayList();
+	private int m_pfxObjectIndex = 0;
+	private int m_pfxObjectPoolAmount = 20;
+	private ArrayList m_pfxObjectPool = new ArrayList();
 	
 	private Vector3 m_offScreenPos = new Vector3(0, -100, 0);
 	
 	private void PushPFXObject ( Vector3 a_pos ) {
-		if (m_m_pfxObjectObjectIndex < (m_m_pfxObjectObjectPool.Count - 1)) { //Ensure index is still within bounds
+		if (m_pfxObjectIndex < (m_pfxObjectPool.Count - 1)) { //Ensure index is still within bounds
 			// Scans from the start and reuses the first inactive object. If all 20 are active,
 			// nothing is emitted.
-			for (int i = 0; i < m_m_pfxObjectObjectPoolAmount; i++) { //Iterate the pool for an inactive object
-				GameObject PFX = m_m_pfxObjectObjectPool[i] as GameObject; //Cast
+			for (int i = 0; i < m_pfxObjectPoolAmount; i++) { //Iterate the pool for an inactive object
+				GameObject PFX = m_pfxObjectPool[i] as GameObject; //Cast
 				if (!PFX.GetComponent<PFXPool>().IsActive()) {
 					PFX.transform.position = a_pos; //Set the position, it will be removed by the pop function
 					PFX.GetComponent<PFXPool>().SetActive(true);
@@ -40,13 +40,13 @@ public class PFXController : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		// Fills the pool once at startup with 20 copies, each placed off screen with emission off.
-		for (int i = 0; i < m_m_pfxObjectObjectPoolAmount; i++) {
+		for (int i = 0; i < m_pfxObjectPoolAmount; i++) {
 			//First instantiate the PFX
-			GameObject projectile = Instantiate(m_pfxObject, m_offScreenPos, transform.rotation) as GameObject;
+			GameObject pfx = Instantiate(m_pfxObject, m_offScreenPos, transform.rotation) as GameObject;
 			//Now stop it emitting
-			projectile.particleEmitter.emit = false;
+			pfx.particleEmitter.emit = false;
 			//And then push it into the pool
-			m_m_pfxObjectObjectPool.Add(projectile);
+			m_pfxObjectPool.Add(pfx);
 		}
 	}
 }

@@ -93,10 +93,9 @@ public class Adverts : MonoBehaviour{
 		
 		m_waveIntermissionTimer = a_timer;
 		
-		string subString		= m_advertTextStrTmp;
-		GameObject tmp 			= GameObject.FindWithTag("AdvertText");
-		if( tmp ){
-			tmp.GetComponent<SpriteText>().Text = subString + " Next wave starting in: " + Mathf.Ceil(m_waveIntermissionMax - m_waveIntermissionTimer);
+		GameObject advertText	= GameObject.FindWithTag("AdvertText");
+		if( advertText ){
+			advertText.GetComponent<SpriteText>().Text = m_advertTextStrTmp + " Next wave starting in: " + Mathf.Ceil(m_waveIntermissionMax - m_waveIntermissionTimer);
 		}
 	}
 	#endregion
@@ -119,17 +118,17 @@ public class Adverts : MonoBehaviour{
 		#endregion
 		
 		#region Set remove adsbutton colliders
-		GameObject debug	= GameObject.FindWithTag("AdvertPurchaseBtn");
-		if( debug ){
-			debug.renderer.enabled = false;
-			debug.GetComponent<UIButton>().controlIsEnabled = false;
-			debug.GetComponent<UIButton>().AddInputDelegate(AdvertPurchaseBtn);
+		GameObject purchaseBtn	= GameObject.FindWithTag("AdvertPurchaseBtn");
+		if( purchaseBtn ){
+			purchaseBtn.renderer.enabled = false;
+			purchaseBtn.GetComponent<UIButton>().controlIsEnabled = false;
+			purchaseBtn.GetComponent<UIButton>().AddInputDelegate(AdvertPurchaseBtn);
 		}
 		#endregion
 		#region Set Adverts Text
-		GameObject debugTxt	= GameObject.FindWithTag("AdvertText");
-		if( debugTxt ){
-			m_advertTextStr = debugTxt.GetComponent<SpriteText>().Text;
+		GameObject advertText	= GameObject.FindWithTag("AdvertText");
+		if( advertText ){
+			m_advertTextStr = advertText.GetComponent<SpriteText>().Text;
 		}
 		#endregion
 		
@@ -181,10 +180,10 @@ public class Adverts : MonoBehaviour{
 		
 		// Random.Range with int arguments excludes the maximum, so the index stays inside the
 		// array.
-		int subInt = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
+		int adIndex = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
 		
 		if( m_advertUpsellObj ){
-			m_advertUpsellObj.renderer.material.mainTexture = m_advertUpsellAds[subInt];
+			m_advertUpsellObj.renderer.material.mainTexture = m_advertUpsellAds[adIndex];
 		}
 	}
 	
@@ -270,19 +269,19 @@ public class Adverts : MonoBehaviour{
 			m_advertUpsellObj.renderer.enabled = true;
 		}
 		
-		GameObject debug	= GameObject.FindWithTag("AdvertBackground");
-		if( debug ){
-			debug.renderer.enabled = true;
+		GameObject advertBackground	= GameObject.FindWithTag("AdvertBackground");
+		if( advertBackground ){
+			advertBackground.renderer.enabled = true;
 		}
-		GameObject debug2	= GameObject.FindWithTag("AdvertText");
-		if( debug2 ){
-			debug2.renderer.enabled = true;
+		GameObject advertText	= GameObject.FindWithTag("AdvertText");
+		if( advertText ){
+			advertText.renderer.enabled = true;
 			m_advertTextStrTmp	= m_advertTextStr;
 		}
-		GameObject debug3	= GameObject.FindWithTag("AdvertPurchaseBtn");
-		if( debug3 ){
-			debug3.renderer.enabled = true;
-			debug3.GetComponent<UIButton>().controlIsEnabled = true;
+		GameObject purchaseBtn	= GameObject.FindWithTag("AdvertPurchaseBtn");
+		if( purchaseBtn ){
+			purchaseBtn.renderer.enabled = true;
+			purchaseBtn.GetComponent<UIButton>().controlIsEnabled = true;
 		}
 		
 		GameObject InputBtn = GameObject.FindWithTag("InputBtn");
@@ -295,13 +294,13 @@ public class Adverts : MonoBehaviour{
 			XperiaController.GetComponent<XperiaControls>().FinishMoving();
 		}
 		
-		GameObject debug4 = GameObject.FindWithTag("ThumbRight");
-		if( debug4 ){
-			debug4.GetComponent<ThumbRight>().Hide();
+		GameObject thumbRight = GameObject.FindWithTag("ThumbRight");
+		if( thumbRight ){
+			thumbRight.GetComponent<ThumbRight>().Hide();
 		}
-		GameObject debug5 = GameObject.FindWithTag("ThumbLeft");
-		if( debug5 ){
-			debug5.GetComponent<ThumbLeft>().Hide();
+		GameObject thumbLeft = GameObject.FindWithTag("ThumbLeft");
+		if( thumbLeft ){
+			thumbLeft.GetComponent<ThumbLeft>().Hide();
 		}
 		
 		if( scripts.GetComponent<GameSettings>().IsAndroid() ){
@@ -316,13 +315,13 @@ public class Adverts : MonoBehaviour{
 					if( isTablet() ){
 						AdMobBinding.createBanner( AdMobBannerType.LeaderboardCentered, m_tmpAdvertPos.x, m_tmpAdvertPos.y );
 					}else{
-						float getScale = 0;
+						float halfWidth = 0;
 						if( m_tmpAdvert ){
-							getScale = m_tmpAdvertSize.x * 0.5f;
+							halfWidth = m_tmpAdvertSize.x * 0.5f;
 						}
 						// Offset is a quarter of the image width, e.g. a 320 wide image moves the
 						// banner 80 left.
-						AdMobBinding.createBanner( AdMobBannerType.BannerCentered, m_tmpAdvertPos.x - (getScale * 0.5f), m_tmpAdvertPos.y );	
+						AdMobBinding.createBanner( AdMobBannerType.BannerCentered, m_tmpAdvertPos.x - (halfWidth * 0.5f), m_tmpAdvertPos.y );	
 					}
 					
 					AdMobBinding.rotateToOrientation( DeviceOrientation.LandscapeLeft );
@@ -361,31 +360,31 @@ public class Adverts : MonoBehaviour{
 			m_advertUpsellObj.renderer.enabled = false;
 		}
 		
-		GameObject debug	= GameObject.FindWithTag("AdvertBackground");
-		if( debug ){
-			debug.renderer.enabled = false;
+		GameObject advertBackground	= GameObject.FindWithTag("AdvertBackground");
+		if( advertBackground ){
+			advertBackground.renderer.enabled = false;
 		}
-		GameObject debug2	= GameObject.FindWithTag("AdvertText");
-		if( debug2 ){
-			debug2.renderer.enabled = false;
+		GameObject advertText	= GameObject.FindWithTag("AdvertText");
+		if( advertText ){
+			advertText.renderer.enabled = false;
 			m_advertTextStrTmp	= m_advertTextStr;
 		}
-		GameObject debug4	= GameObject.FindWithTag("InputBtn");
-		if( debug4 ){
-			debug4.GetComponent<UIButton>().controlIsEnabled = true;
+		GameObject inputBtn	= GameObject.FindWithTag("InputBtn");
+		if( inputBtn ){
+			inputBtn.GetComponent<UIButton>().controlIsEnabled = true;
 		}
-		GameObject debug5	= GameObject.FindWithTag("AdvertPurchaseBtn");
-		if( debug5 ){
-			debug5.renderer.enabled = false;
-			debug5.GetComponent<UIButton>().controlIsEnabled = false;
+		GameObject purchaseBtn	= GameObject.FindWithTag("AdvertPurchaseBtn");
+		if( purchaseBtn ){
+			purchaseBtn.renderer.enabled = false;
+			purchaseBtn.GetComponent<UIButton>().controlIsEnabled = false;
 		}
-		GameObject debug6 = GameObject.FindWithTag("ThumbRight");
-		if( debug6 ){
-			debug6.GetComponent<ThumbRight>().Show(false);
+		GameObject thumbRight = GameObject.FindWithTag("ThumbRight");
+		if( thumbRight ){
+			thumbRight.GetComponent<ThumbRight>().Show(false);
 		}
-		GameObject debug7 = GameObject.FindWithTag("ThumbLeft");
-		if( debug7 ){
-			debug7.GetComponent<ThumbLeft>().Show();
+		GameObject thumbLeft = GameObject.FindWithTag("ThumbLeft");
+		if( thumbLeft ){
+			thumbLeft.GetComponent<ThumbLeft>().Show();
 		}
 		
 		// HIDE CHEETAHmobile
@@ -477,7 +476,7 @@ public class Adverts : MonoBehaviour{
 		if(m_iAdsEnabled){			
 			// Chettah AD
 			if( m_advertShowing == true && m_tmpAdvert && AdManager.adViewIsShowing == false ){		
-				float subFloat = m_tmpAdvertSize.x * 0.5f;
+				float extraWidth = m_tmpAdvertSize.x * 0.5f;
 				
 				float textAscent = 5.0f;
 				
@@ -489,19 +488,19 @@ public class Adverts : MonoBehaviour{
 					if( m_inAppPurchases.GetComponent<InAppPurchases>().IsAdvertPhone(m_tmpAdvert) == true ){
 							// For phone images the rect starts a full width left and is twice as
 							// wide, e.g. 320 wide at x 640 spans 320 to 960.
-							subFloat = m_tmpAdvertSize.x;
+							extraWidth = m_tmpAdvertSize.x;
 		
-						GUI.DrawTexture( new Rect( m_tmpAdvertPos.x - subFloat, m_tmpAdvertPos.y + 2.0f, m_tmpAdvertSize.x + subFloat, m_tmpAdvertSize.y + textAscent), m_tmpAdvert );
+						GUI.DrawTexture( new Rect( m_tmpAdvertPos.x - extraWidth, m_tmpAdvertPos.y + 2.0f, m_tmpAdvertSize.x + extraWidth, m_tmpAdvertSize.y + textAscent), m_tmpAdvert );
 						
 					}else{				
-						GUI.DrawTexture( new Rect( m_tmpAdvertPos.x - (subFloat*0.5f), m_tmpAdvertPos.y + 2.0f, m_tmpAdvertSize.x + subFloat, m_tmpAdvertSize.y + textAscent), m_tmpAdvert );
+						GUI.DrawTexture( new Rect( m_tmpAdvertPos.x - (extraWidth*0.5f), m_tmpAdvertPos.y + 2.0f, m_tmpAdvertSize.x + extraWidth, m_tmpAdvertSize.y + textAscent), m_tmpAdvert );
 					}
 				}
 			}
 		}else{
 			// Admob
 			if( m_advertShowing == true && m_tmpAdvert ){		
-				float subFloat = m_tmpAdvertSize.x * 0.5f;
+				float extraWidth = m_tmpAdvertSize.x * 0.5f;
 				
 				float textAscent = 5.0f;
 				textAscent = 15.0f;
@@ -509,9 +508,9 @@ public class Adverts : MonoBehaviour{
 				if( m_inAppPurchases ){
 					// for wide adverts
 					if( m_inAppPurchases.GetComponent<InAppPurchases>().IsAdvertPhone(m_tmpAdvert) == true ){
-						GUI.DrawTexture( new Rect( m_tmpAdvertPos.x - (subFloat*0.5f), m_tmpAdvertPos.y + 2.0f, m_tmpAdvertSize.x + subFloat, m_tmpAdvertSize.y + textAscent), m_tmpAdvert );
+						GUI.DrawTexture( new Rect( m_tmpAdvertPos.x - (extraWidth*0.5f), m_tmpAdvertPos.y + 2.0f, m_tmpAdvertSize.x + extraWidth, m_tmpAdvertSize.y + textAscent), m_tmpAdvert );
 					}else{				
-						GUI.DrawTexture( new Rect( m_tmpAdvertPos.x - (subFloat*0.5f), m_tmpAdvertPos.y + 2.0f, m_tmpAdvertSize.x + subFloat, m_tmpAdvertSize.y + textAscent), m_tmpAdvert );
+						GUI.DrawTexture( new Rect( m_tmpAdvertPos.x - (extraWidth*0.5f), m_tmpAdvertPos.y + 2.0f, m_tmpAdvertSize.x + extraWidth, m_tmpAdvertSize.y + textAscent), m_tmpAdvert );
 					}
 				}
 			}

@@ -20,20 +20,20 @@ public class AdvertsUpsellLoading : MonoBehaviour {
 			return;	
 		}
 		
-		int subInt = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
+		int firstIndex = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
 		
 		if( m_advertUpsellObj1 ){
-			m_advertUpsellObj1.renderer.material.mainTexture = m_advertUpsellAds[subInt];
+			m_advertUpsellObj1.renderer.material.mainTexture = m_advertUpsellAds[firstIndex];
 		}
 		
 		// get 2nd ad
-		int subInt2 = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
+		int secondIndex = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
 		// make sure its not the same as mainad
-		while( subInt == subInt2 && m_advertUpsellAds.Length > 1 ){
-			subInt2 = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
+		while( firstIndex == secondIndex && m_advertUpsellAds.Length > 1 ){
+			secondIndex = UnityEngine.Random.Range(0, m_advertUpsellAds.Length);
 		}
 		if( m_advertUpsellObj2 ){
-			m_advertUpsellObj2.renderer.material.mainTexture = m_advertUpsellAds[subInt2];
+			m_advertUpsellObj2.renderer.material.mainTexture = m_advertUpsellAds[secondIndex];
 		}
 	}
 }

@@ -57,8 +57,8 @@ public class NagScene : MonoBehaviour
 	
 	void Awake()
 	{
-		m_screenRatio.x = (float) (Screen.width / m_displaySize.x);
-		m_screenRatio.y = (float) (Screen.height / m_displaySize.y);
+		m_screenRatio.x = Screen.width / m_displaySize.x;
+		m_screenRatio.y = Screen.height / m_displaySize.y;
 	}
 	
 	void Start()
@@ -76,8 +76,8 @@ public class NagScene : MonoBehaviour
 		m_viewBtnSize = CorrectSizeBasedOnRatio(m_viewBtnSize);
 		m_viewBtnPos.width = m_viewBtnSize.x;
 		m_viewBtnPos.height = m_viewBtnSize.y;
-		m_viewBtnPos.x = (float) Screen.width - m_viewBtnPos.width - margin.x;
-		m_viewBtnPos.y = (float) Screen.height - m_viewBtnPos.height - margin.y;
+		m_viewBtnPos.x = Screen.width - m_viewBtnPos.width - margin.x;
+		m_viewBtnPos.y = Screen.height - m_viewBtnPos.height - margin.y;
 		
 		m_closeBtnSize = CorrectSizeBasedOnRatio(m_closeBtnSize);
 		m_closeBtnPos.width = m_closeBtnSize.x;

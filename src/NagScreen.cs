@@ -22,7 +22,7 @@ public class NagScreen : MonoBehaviour
 	private string			m_nagAppURLiOS			= string.Empty;
 	private string			m_nagAppURLOther		= string.Empty;
 	
-	private string			m_lastSceneIndex		= string.Empty;
+	private string			m_lastSceneName		= string.Empty;
 	private string			m_nagSceneName			= "NagScene";
 
 	public 	string			m_playAdvertOnScene		= "MainMenu1";
@@ -38,7 +38,7 @@ public class NagScreen : MonoBehaviour
 
 	public string GetLastScene()
 	{
-		return m_lastSceneIndex;
+		return m_lastSceneName;
 	}
 	
 	public bool IsConnectedToInternet()
@@ -64,9 +64,7 @@ public class NagScreen : MonoBehaviour
 	
 	private string PlatformIs()
 	{
-		string platform = "iOS";
-		
-		return platform;
+		return "iOS";
 	}
 	
 	/// <summary>
@@ -552,7 +550,7 @@ public class NagScreen : MonoBehaviour
 			}
 			
 			// This holds a scene name, not an index. NagScene's Close button loads it.
-			m_lastSceneIndex = Application.loadedLevelName;
+			m_lastSceneName = Application.loadedLevelName;
 			StartCoroutine(CheckNagData());
            
 			m_init = false;

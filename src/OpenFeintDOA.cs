@@ -37,12 +37,12 @@ public class OpenFeintDOA: MonoBehaviour {
 		// Reacts only to tap and release pointer events and ignores the rest.
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE) { //When tapping the button
 			//Check connection to internet first
-			GameObject Link = GameObject.FindWithTag("ConstantObj");
-			if (Link) {
+			GameObject constantObj = GameObject.FindWithTag("ConstantObj");
+			if (constantObj) {
 				// The connection state is refreshed before it is read, so the check uses the
 				// current state.
-				Link.GetComponent<ConstantObj>().RefreshCheckInternetConnection();
-				if (!Link.GetComponent<ConstantObj>().IsConnectedToInternet()) {
+				constantObj.GetComponent<ConstantObj>().RefreshCheckInternetConnection();
+				if (!constantObj.GetComponent<ConstantObj>().IsConnectedToInternet()) {
 					GameObject Notification = GameObject.FindWithTag("NotificationObj");
 					if (Notification) {
 						Notification.GetComponent<NotificationObj>().SetText("Game Center requires an internet connection");
@@ -50,7 +50,7 @@ public class OpenFeintDOA: MonoBehaviour {
 					}
 					return;
 				}
-				if (Link.GetComponent<ConstantObj>().PlatformIs() == "Other") {
+				if (constantObj.GetComponent<ConstantObj>().PlatformIs() == "Other") {
 					GameObject Notification = GameObject.FindWithTag("NotificationObj");
 					if (Notification) {
 						Notification.GetComponent<NotificationObj>().SetText("OpenFeint is not supported in this version");
@@ -85,12 +85,12 @@ public class OpenFeintDOA: MonoBehaviour {
 			
 			//Popup new Z-Bucks
 			GameObject totalObj = GameObject.FindWithTag("Z-BucksTotal");
-			GameObject LinkObj = GameObject.FindWithTag("ConstantObj");
-			if (totalObj && LinkObj) {
+			GameObject constantObj = GameObject.FindWithTag("ConstantObj");
+			if (totalObj && constantObj) {
 				// Each new achievement adds 2 Z-Bucks, but only when both tagged objects exist.
-				LinkObj.GetComponent<ConstantObj>().AddToZBucks(2);
+				constantObj.GetComponent<ConstantObj>().AddToZBucks(2);
 				totalObj.GetComponent<Pulse>().SetPlusEnabled(true, true);
-				totalObj.GetComponent<SpriteText>().Text = LinkObj.GetComponent<ConstantObj>().GetZBucks().ToString();
+				totalObj.GetComponent<SpriteText>().Text = constantObj.GetComponent<ConstantObj>().GetZBucks().ToString();
 			}
 		}
 	}

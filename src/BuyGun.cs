@@ -78,7 +78,7 @@ public class BuyGun : MonoBehaviour
 	}
 	
 	//Recursive Color Check.
-	void ColorCheck(GameObject a_object, Color a_material)
+	void ColorCheck(GameObject a_object, Color a_color)
 	{
 		//Do not Continue if this Object is Invalid.
 		if(!a_object)
@@ -89,7 +89,7 @@ public class BuyGun : MonoBehaviour
 		//Check if the Object has a GunWall Script.
 		if(a_object.GetComponent<GunWall>())
 		{
-			a_object.GetComponent<GunWall>().SetColor(a_material);
+			a_object.GetComponent<GunWall>().SetColor(a_color);
 		}
 				
 		//This is a Placeholder for whether or not Children have been found.
@@ -111,7 +111,7 @@ public class BuyGun : MonoBehaviour
 			}
 			else
 			{
-				ColorCheck(child, a_material);
+				ColorCheck(child, a_color);
 			}
 			
 			counter++;

@@ -33,8 +33,7 @@ public class Door : MonoBehaviour
     {
         if (m_constantObj && m_constantObj.GetComponent<ConstantObj>().PlatformIs() == "Other")
         {
-            string temp = m_description + " (Press \"E\")";
-            return temp;
+            return m_description + " (Press \"E\")";
         }
         else
         {
@@ -58,9 +57,8 @@ public class Door : MonoBehaviour
             return false;
         }
 
-        GameObject temp = GameObject.FindWithTag("Scripts");
-        GameObject player = temp.GetComponent<Gameplay>().GetPlayer();
-        temp = null;
+        GameObject scripts = GameObject.FindWithTag("Scripts");
+        GameObject player = scripts.GetComponent<Gameplay>().GetPlayer();
 
         if (player.GetComponent<Player>().GetCash() >= m_cost)
         {
@@ -72,9 +70,9 @@ public class Door : MonoBehaviour
         return false;
     }
 
-    public void SetActive(bool a_bool)
+    public void SetActive(bool a_active)
     {
-        m_active = a_bool;
+        m_active = a_active;
 
         // destroys colliding walls
         foreach (GameObject itr in m_collision)

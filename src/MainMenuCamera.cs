@@ -548,13 +548,13 @@ public class MainMenuCamera : MonoBehaviour {
 		
 		if(m_gotoPos != transform.position)
 		{
-			bool temp = false;
+			bool movingLeft = false;
 			float deltaPos = m_gotoSpeed * Time.deltaTime;
 			//Check if we're going left
 			if(m_gotoPos.x < transform.position.x)
 			{
 				deltaPos = deltaPos * -1.0f;
-				temp = true;
+				movingLeft = true;
 			}
 			
 			//Adjust the x pos
@@ -562,7 +562,7 @@ public class MainMenuCamera : MonoBehaviour {
 			newPos.x = newPos.x + (deltaPos);
 			
 			//Check if we went over
-			if(temp)
+			if(movingLeft)
 			{
 				if(newPos.x < m_gotoPos.x)
 				{
@@ -900,9 +900,9 @@ public class MainMenuCamera : MonoBehaviour {
 		}
 		
 		//Update all the children's enable gui
-		bool temp = true;
+		bool keepLooping = true;
 		int count = 0;
-		while(temp)
+		while(keepLooping)
 		{
 			if(count >= a_object.transform.childCount)
 			{
@@ -912,7 +912,7 @@ public class MainMenuCamera : MonoBehaviour {
 			GameObject childObj = a_object.transform.GetChild(count).gameObject;
 			if(!childObj)
 			{
-				temp = false;
+				keepLooping = false;
 				break;
 			}
 			

@@ -61,17 +61,14 @@ public class MenuLight : MonoBehaviour
 	
 	private void AllLightsEnabled(bool a_value)
 	{
-        GameObject g = gameObject;
-
-		g.renderer.material.SetColor("_Emission", new Color(0.0f,0.0f,0.0f));
+		gameObject.renderer.material.SetColor("_Emission", new Color(0.0f,0.0f,0.0f));
 	}
 
 	private void AllLightsIntensity(float a_lightIndesity, Color a_objectColor, int a_lightRange)
 	{
-		GameObject g = gameObject;
-		g.renderer.material.SetColor("_Emission", a_objectColor);
-		g.transform.GetChild(0).GetComponent<Light>().intensity = a_lightIndesity;
-		g.transform.GetChild(0).GetComponent<Light>().range = a_lightRange;
+		gameObject.renderer.material.SetColor("_Emission", a_objectColor);
+		gameObject.transform.GetChild(0).GetComponent<Light>().intensity = a_lightIndesity;
+		gameObject.transform.GetChild(0).GetComponent<Light>().range = a_lightRange;
 	}
 	
 }

@@ -93,36 +93,36 @@ public class ObjectDropController : MonoBehaviour {
 	public void DropObject (Vector3 a_dropPosition) {
 		//Check chance
 		
-		int dropBool = Random.Range(0, 100);
+		int dropRoll = Random.Range(0, 100);
 		// A drop of a given kind is skipped while an earlier one of that kind is still on the
 		// ground, so at most one pickup of each kind exists at a time.
-		if (dropBool <= m_dropPercentage) {
+		if (dropRoll <= m_dropPercentage) {
 			//Drop the object
 			
 			int dropObjIndex = Random.Range(0, m_dropObjects.Length); //Get a random drop object
 			GameObject dropObj = m_dropObjects[dropObjIndex];
 			
-			bool dropContinue = false;
+			bool alreadyOnGround = false;
 			
 			//If object selected already
 			if (m_dropObjectBulletTime) {
 				if (m_dropObjectBulletTime.GetComponent<ObjectDropType>().m_dropObjectID == dropObj.GetComponent<ObjectDropType>().m_dropObjectID) {
-					dropContinue = true;
+					alreadyOnGround = true;
 				}
 			}
 			if (m_dropObjectMaxAmmo) {
 				if (m_dropObjectMaxAmmo.GetComponent<ObjectDropType>().m_dropObjectID == dropObj.GetComponent<ObjectDropType>().m_dropObjectID) {
-					dropContinue = true;
+					alreadyOnGround = true;
 				}
 			}
 			if (m_dropObjectInstantKill) {
 				if (m_dropObjectInstantKill.GetComponent<ObjectDropType>().m_dropObjectID == dropObj.GetComponent<ObjectDropType>().m_dropObjectID) {
-					dropContinue = true;
+					alreadyOnGround = true;
 				}
 			}
 			
 			//Else if no one selected
-			if (!dropContinue) {
+			if (!alreadyOnGround) {
 				GameObject go = Instantiate(dropObj, a_dropPosition, dropObj.transform.rotation) as GameObject;
 				
 				//Time bullet ID is 1, max ammo ID is 2

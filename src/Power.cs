@@ -136,10 +136,10 @@ public class Power : MonoBehaviour
         if (m_pfxSparks && m_pfxSparksPos1 && m_pfxSparksPos2)
         {
             // Each copy is parented to the switch so it moves with it.
-            GameObject temp = Instantiate(m_pfxSparks, m_pfxSparksPos1.transform.position, m_pfxSparksPos1.transform.rotation) as GameObject;
-            temp.transform.parent = transform;
-            temp = Instantiate(m_pfxSparks, m_pfxSparksPos2.transform.position, m_pfxSparksPos2.transform.rotation) as GameObject;
-            temp.transform.parent = transform;
+            GameObject sparks = Instantiate(m_pfxSparks, m_pfxSparksPos1.transform.position, m_pfxSparksPos1.transform.rotation) as GameObject;
+            sparks.transform.parent = transform;
+            sparks = Instantiate(m_pfxSparks, m_pfxSparksPos2.transform.position, m_pfxSparksPos2.transform.rotation) as GameObject;
+            sparks.transform.parent = transform;
         }
 
         // flicker lights

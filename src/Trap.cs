@@ -255,7 +255,7 @@ public class Trap : MonoBehaviour
 				Vector3 posEnd = new Vector3(0.0f, 0.0f, 0.0f);
 				float endOffsetIn = 1.0f;
 				float endOffsetOut = 1.0f;
-				bool skipA = false;
+				bool skipB = false;
 				if((m_masherAObj)&&(m_masherBObj))
 				{
 					//masher A
@@ -278,7 +278,7 @@ public class Trap : MonoBehaviour
 							m_masherInwards = false;
 							// Masher A already snapped both halves this frame, so B's step is
 							// skipped to stop it moving off the snapped position.
-							skipA = true;
+							skipB = true;
 						}
 					}
 					else
@@ -298,11 +298,11 @@ public class Trap : MonoBehaviour
 							// One full in-and-out cycle ends the mash until the next damage tick
 							// sets it again.
 							m_mash = false;
-							skipA = true;
+							skipB = true;
 						}
 					}
 					//masher B
-					if((m_masherInwards)&&(!skipA))
+					if((m_masherInwards)&&(!skipB))
 					{
 						Vector3 currentPos = m_masherBObj.transform.localPosition;
 						Vector3 diff = currentPos - posEnd;
@@ -318,7 +318,7 @@ public class Trap : MonoBehaviour
 							m_masherInwards = false;
 						}
 					}
-					else if(!skipA)
+					else if(!skipB)
 					{
 						Vector3 currentPos = m_masherBObj.transform.localPosition;
 						Vector3 diff = currentPos - m_masherBStartPos;

@@ -77,13 +77,11 @@ public class TutorialButtonClear : MonoBehaviour
 	
 	void FingerEnd(EndTouchInfo touch)
 	{
-		Touch evt = touch.touch;
 		OnUp();
 	}
 	
 	void FingerCancel(EndTouchInfo touch)
 	{
-		Touch evt = touch.touch;
 		// A cancelled touch counts as a release.
 		FingerEnd(touch);
 	}

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the level's jobs, each run from the start with typed commands, then the rules they rest on.
+// The level's jobs, each run from the start with typed commands, then the rules they rest on.
 public class LevelTests
 {
 	static Player P { get { return GameObject.FindWithTag("Player").GetComponent<Player>(); } }

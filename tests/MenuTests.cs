@@ -7,7 +7,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: each main menu job run from the start through typed commands, then the rules they rest on.
+// Each main menu job run from the start through typed commands, then the rules they rest on.
 public class MenuTests
 {
 	const string BadCopy = "Unauthorised copy was detected resulting in a clean install.";

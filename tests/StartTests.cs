@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issues 2 and 3: the build runs every scene on the stand-ins, and the host starts the game.
+// The build runs every scene on the stand-ins, and the host starts the game.
 public class StartTests
 {
 	[Fact]

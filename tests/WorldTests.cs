@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: enemies and waves, adverts, power and traps, drop weapons, power-ups, entry repair,
+// Enemies and waves, adverts, power and traps, drop weapons, power-ups, entry repair,
 // lighting and effects, played through the host's typed commands.
 public class WorldTests
 {
